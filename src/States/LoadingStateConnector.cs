@@ -1,0 +1,15 @@
+using Common.Managers.Audio;
+using Common.Managers.States.UI;
+using Common.Managers.States;
+using Common.Managers.UnityProxy;
+using UnityEngine;
+
+namespace Gameplay.States
+{
+    // -------------------------------------------------------------------------------------------------
+    // LoadingStateConnector
+    // -------------------------------------------------------------------------------------------------
+    public class LoadingStateConnector : UIConnector
+    {
+    }
+}
