@@ -6,7 +6,6 @@ using Gameplay;
 using Gameplay.Rules;
 
 #if SocialPlatformManager_PRESENT
-using Common.Config;
 using Gameplay.Enemies;
 #endif
 

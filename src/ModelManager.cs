@@ -122,8 +122,8 @@ namespace Gameplay
 
             foreach (AdsContext.ContextType contextType in Enum.GetValues(typeof(AdsContext.ContextType)))
             {
-                // NONE gets no keys; HasToShowAdForState returns before reading them for it.
-                if (contextType == AdsContext.ContextType.NONE)
+                // UNDEFINED gets no keys; HasToShowAdForState returns before reading them for it.
+                if (contextType == AdsContext.ContextType.UNDEFINED)
                 {
                     continue;
                 }
@@ -189,7 +189,7 @@ namespace Gameplay
         public bool HasToShowAdForState(Common.Managers.States.State state)
         {
             var context = AdsContext.StateToContextType(state);
-            if (context == AdsContext.ContextType.NONE)
+            if (context == AdsContext.ContextType.UNDEFINED)
             {
                 return false;
             }

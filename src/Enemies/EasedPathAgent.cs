@@ -78,7 +78,7 @@ namespace Gameplay.Enemies
             Vector3 pathPointPosition = path.points[lastTargetPathPointIndex];
             Vector3 nextPathPointPosition = path.points[targetPathPointIndex];
 
-            Vector3 position = Vector3.zero;
+            Vector3 position = transform.position;
             if (position.x != nextPathPointPosition.x)
             {
                 position.x = Common.Utils.Easing.Ease(easeType, pathPointPosition.x, nextPathPointPosition.x, progress);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Common.Managers;
 using Gameplay.Rules;
-using Common.Storage;
 
 namespace Gameplay.Enemies
 {

@@ -123,7 +123,12 @@ namespace Gameplay.Player
 
         float Damp(float timeElapsed)
         {
-            return 0f;
+            // One swing lasts a tenth of shakeLength seconds; the power is the first swing's angle
+            // in radians, and each swing multiplies it by EP to the power of minus the damp.
+            float swings = timeElapsed / (shakeLength * 0.1f);
+            float amplitude = MonoBehaviourSingleton<GlobalConfig>.get.arrowHitShakePower * Mathf.Rad2Deg;
+            float decay = Mathf.Pow(EP, -MonoBehaviourSingleton<GlobalConfig>.get.arrowHitShakeDamp * swings);
+            return amplitude * decay * Mathf.Sin(2f * Mathf.PI * swings);
         }
 
         /// <summary>

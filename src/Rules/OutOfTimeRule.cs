@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Gameplay.States;
-using Common.Singletons;
 
 namespace Gameplay.Rules {
     /// <summary>

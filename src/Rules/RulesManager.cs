@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Gameplay.States;
 using Common.Managers;
-using Common.Singletons;
 
 namespace Gameplay.Rules {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Gameplay.States;
-using Common.Singletons;
 
 namespace Gameplay.Rules {
     /// <summary>

@@ -1,6 +1,5 @@
 namespace Gameplay.States
 {
-	using Common.Components;
 	using Common.Managers.States.UI;
 	using Common.Utils;
 	using GameUI;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Common.Managers.States.UI;
-using Gameplay.Components;
-using Gameplay.Rules.Components;
 
 namespace Gameplay.States {
 	/// <summary>

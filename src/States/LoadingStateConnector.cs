@@ -1,7 +1,6 @@
 using Common.Managers.Audio;
 using Common.Managers.States.UI;
 using Common.Managers.States;
-using Common.Managers.UnityProxy;
 using UnityEngine;
 
 namespace Gameplay.States

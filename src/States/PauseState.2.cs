@@ -1,16 +1,11 @@
 using Common.Managers;
 using Common.Managers.Audio;
-using Common.Managers.Extensions;
 using Common.Managers.States.UI;
 using Common.Managers.States;
-using Common.Managers.UnityProxy;
 using Gameplay.Audio;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
-
-using AchievementId = Common.Managers.AchievementsManager.AchievementId;
 
 namespace Gameplay.States
 {

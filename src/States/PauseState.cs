@@ -1,6 +1,5 @@
 namespace Gameplay.States
 {
-	using Common.Components;
 	using Common.Managers;
 	using Common.Managers.Audio;
 	using Common.Managers.States;

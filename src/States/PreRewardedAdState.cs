@@ -1,6 +1,5 @@
 using Common.Managers;
 using Common.Managers.Audio;
-using Common.Managers.Extensions;
 using Common.Managers.States.UI;
 using Common.Managers.States;
 using Gameplay.Audio;

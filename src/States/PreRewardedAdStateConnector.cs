@@ -1,6 +1,5 @@
 using Common.Managers.States.UI;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 namespace Gameplay.States

@@ -1,0 +1,9 @@
+using System;
+
+public static class DateTimeExtensions
+{
+    public static int GetDaysSince(this DateTime date)
+    {
+        return (DateTime.Now - date).Days;
+    }
+}

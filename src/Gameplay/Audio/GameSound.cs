@@ -1,0 +1,11 @@
+namespace Gameplay.Audio
+{
+    public enum GameSound
+    {
+        HIT_DIRT,
+        HIT_WATER,
+        HIT_STONE,
+        HIT_WOOD,
+        HIT_FLESH
+    }
+}

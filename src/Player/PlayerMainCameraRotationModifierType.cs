@@ -1,0 +1,8 @@
+namespace Gameplay.Player
+{
+    public enum PlayerMainCameraRotationModifierType
+    {
+        Lerp,
+        Shake
+    }
+}

@@ -1,0 +1,409 @@
+// Stand-in for the Unity engine's script life cycle: messages, activation, coroutines, Invoke, Destroy and object lookup.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static partial class Engine
+    {
+        internal sealed class InvokeEntry
+        {
+            internal MonoBehaviour owner;
+            internal string method;
+            internal double due;
+            internal float repeat;
+            internal int frame;
+        }
+
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
+        private static readonly Dictionary<(Type, string, Type), MethodInfo> messageCache = new Dictionary<(Type, string, Type), MethodInfo>();
+
+        // Waits are given as float seconds; this absorbs their rounding against the double clock.
+        private const double TimeTolerance = 1e-5;
+
+        private const BindingFlags AnyInstance = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // A message method by name on the type or its script base classes (any access level);
+        // argType null means a method without parameters.
+        internal static MethodInfo FindMessage(Type type, string name, Type argType)
+        {
+            var key = (type, name, argType);
+            if (messageCache.TryGetValue(key, out MethodInfo cached)) return cached;
+            MethodInfo found = null;
+            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(AnyInstance))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (argType == null ? ps.Length == 0 : ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(argType))
+                    {
+                        found = m;
+                        break;
+                    }
+                }
+            }
+            messageCache[key] = found;
+            return found;
+        }
+
+        internal static void Call(Object target, MethodInfo method, object[] args)
+        {
+            try
+            {
+                object result = method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+                if (result is IEnumerator routine && target is MonoBehaviour mb && !mb.destroyed) mb.StartCoroutine(routine);
+            }
+            catch (Exception e)
+            {
+                ReportException(e);
+            }
+        }
+
+        internal static void SendSimple(Object target, string message)
+        {
+            MethodInfo method = FindMessage(target.GetType(), message, null);
+            if (method != null) Call(target, method, null);
+        }
+
+        private static List<Component> ActiveComponents()
+        {
+            var list = new List<Component>();
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy || go.InPrefab) continue;
+                foreach (Component c in go.components)
+                {
+                    if (!c.destroyed) list.Add(c);
+                }
+            }
+            return list;
+        }
+
+        private static void SendToAll(string message)
+        {
+            foreach (Component c in ActiveComponents())
+            {
+                if (!(c is MonoBehaviour mb)) continue;
+                MethodInfo method = FindMessage(mb.GetType(), message, null);
+                if (method != null && mb.live && mb.started && !mb.destroyed) Call(mb, method, null);
+            }
+        }
+
+        private static void RunStarts()
+        {
+            for (int pass = 0; pass < 16; pass++)
+            {
+                bool any = false;
+                foreach (Component c in ActiveComponents())
+                {
+                    if (!(c is MonoBehaviour mb) || mb.started || !mb.live || mb.destroyed) continue;
+                    mb.started = true;
+                    any = true;
+                    SendSimple(mb, "Start");
+                }
+                if (!any) return;
+            }
+        }
+
+        // Brings Awake/OnEnable/OnDisable up to date for the given objects (in the given order):
+        // first every pending Awake, then every enable change.
+        internal static void Sync(IList<GameObject> gos)
+        {
+            if (loadDepth > 0 || cloneDepth > 0) return;
+            foreach (GameObject go in gos)
+            {
+                if (go.destroyed || go.InPrefab || !go.activeInHierarchy) continue;
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c.destroyed || c.awoken) continue;
+                    c.awoken = true;
+                    if (c is MonoBehaviour) SendSimple(c, "Awake");
+                }
+            }
+            foreach (GameObject go in gos)
+            {
+                if (go.destroyed) continue;
+                bool active = !go.InPrefab && go.activeInHierarchy;
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c.destroyed || !c.awoken) continue;
+                    bool want = active && c.EngineEnabled;
+                    if (want == c.live) continue;
+                    c.live = want;
+                    if (!(c is MonoBehaviour mb)) continue;
+                    if (!active) mb.StopAllCoroutines();
+                    SendSimple(mb, want ? "OnEnable" : "OnDisable");
+                }
+            }
+        }
+
+        internal static List<GameObject> Subtree(GameObject root)
+        {
+            var list = new List<GameObject>();
+            AddSubtree(root.transform, list);
+            return list;
+        }
+
+        private static void AddSubtree(Transform t, List<GameObject> list)
+        {
+            list.Add(t.gameObject);
+            foreach (Transform child in t.children.ToArray()) AddSubtree(child, list);
+        }
+
+        // Creation order, but every parent before its children.
+        private static List<GameObject> ParentFirst(List<GameObject> gos)
+        {
+            var result = new List<GameObject>();
+            var seen = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
+            foreach (GameObject go in gos.ToArray()) Visit(go, result, seen);
+            return result;
+        }
+
+        private static void Visit(GameObject go, List<GameObject> result, HashSet<GameObject> seen)
+        {
+            if (!seen.Add(go)) return;
+            Transform parent = go.transform.parentTransform;
+            if (parent != null) Visit(parent.gameObject, result, seen);
+            result.Add(go);
+        }
+
+        internal static IEnumerable<GameObject> SceneObjects()
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (!go.destroyed && !go.InPrefab) yield return go;
+            }
+        }
+
+        internal static IEnumerable<Object> FindObjects(Type type)
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.destroyed || go.InPrefab || !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) yield return go;
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
+                }
+            }
+        }
+
+        internal static void Register(GameObject go) { objects.Add(go); }
+
+        internal static string PathOf(GameObject go)
+        {
+            Transform parent = go.transform.parentTransform;
+            return parent == null ? go.name : PathOf(parent.gameObject) + "/" + go.name;
+        }
+
+        internal static int RootIndex(GameObject go)
+        {
+            int index = 0;
+            foreach (GameObject other in SceneObjects())
+            {
+                if (other.transform.parentTransform != null) continue;
+                if (ReferenceEquals(other, go)) return index;
+                index++;
+            }
+            return -1;
+        }
+
+        // Coroutines: a stack of enumerators (nested IEnumerators run inside their parent).
+        internal static void Step(Coroutine co)
+        {
+            while (!co.done)
+            {
+                if (co.stack.Count == 0)
+                {
+                    co.done = true;
+                    return;
+                }
+                IEnumerator top = co.stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    co.done = true;
+                    ReportException(e);
+                    return;
+                }
+                if (co.done) return;
+                if (!moved)
+                {
+                    co.stack.Pop();
+                    continue;
+                }
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested)
+                {
+                    co.stack.Push(nested);
+                    continue;
+                }
+                if (yielded is Coroutine other)
+                {
+                    if (other.done) continue;
+                    co.waitFor = other;
+                    return;
+                }
+                co.yieldFrame = frameCount;
+                if (yielded is WaitForSeconds wait) co.waitUntil = CurrentTime + wait.seconds;
+                else if (yielded is WaitForEndOfFrame) co.endOfFrame = true;
+                return;
+            }
+        }
+
+        private static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (co.done) continue;
+                if (Object.IsNull(co.owner) || !co.owner.gameObject.activeInHierarchy)
+                {
+                    co.done = true;
+                    continue;
+                }
+                if (co.endOfFrame != endOfFrame) continue;
+                if (endOfFrame)
+                {
+                    co.endOfFrame = false;
+                }
+                else if (co.waitFor != null)
+                {
+                    if (!co.waitFor.done) continue;
+                    co.waitFor = null;
+                }
+                else
+                {
+                    if (frameCount <= co.yieldFrame) continue;
+                    if (co.waitUntil >= 0 && time < co.waitUntil - TimeTolerance) continue;
+                    co.waitUntil = -1;
+                }
+                Step(co);
+            }
+            coroutines.RemoveAll(co => co.done);
+        }
+
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        {
+            invokes.Add(new InvokeEntry { owner = owner, method = method, due = CurrentTime + delay, repeat = repeat, frame = frameCount });
+        }
+
+        private static void RunInvokes()
+        {
+            foreach (InvokeEntry entry in invokes.ToArray())
+            {
+                if (!invokes.Contains(entry)) continue;
+                if (Object.IsNull(entry.owner))
+                {
+                    invokes.Remove(entry);
+                    continue;
+                }
+                if (entry.frame >= frameCount || time < entry.due - TimeTolerance) continue;
+                if (entry.repeat > 0f)
+                {
+                    entry.due += entry.repeat;
+                    entry.frame = frameCount;
+                }
+                else
+                {
+                    invokes.Remove(entry);
+                }
+                MethodInfo method = FindMessage(entry.owner.GetType(), entry.method, null);
+                if (method == null) Debug.LogError("Trying to Invoke method: " + entry.owner.GetType().Name + "." + entry.method + " couldn't be called.");
+                else Call(entry.owner, method, null);
+            }
+        }
+
+        internal static void ScheduleDestroy(Object obj, float delay)
+        {
+            pendingDestroys.Add(new KeyValuePair<Object, double>(obj, CurrentTime + Math.Max(0f, delay)));
+        }
+
+        private static void RunDestroys()
+        {
+            for (int i = 0; i < pendingDestroys.Count;)
+            {
+                KeyValuePair<Object, double> entry = pendingDestroys[i];
+                if (Object.IsNull(entry.Key))
+                {
+                    pendingDestroys.RemoveAt(i);
+                }
+                else if (entry.Value <= time + TimeTolerance)
+                {
+                    pendingDestroys.RemoveAt(i);
+                    DestroyNow(entry.Key);
+                }
+                else
+                {
+                    i++;
+                }
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (Object.IsNull(obj)) return;
+            if (obj is GameObject go)
+            {
+                List<GameObject> tree = Subtree(go);
+                foreach (GameObject g in tree)
+                {
+                    foreach (Component c in g.components.ToArray()) Disable(c);
+                }
+                foreach (GameObject g in tree)
+                {
+                    foreach (Component c in g.components.ToArray()) Teardown(c);
+                }
+                Transform t = go.transform;
+                if (t.parentTransform != null) t.parentTransform.children.Remove(t);
+                foreach (GameObject g in tree)
+                {
+                    foreach (Component c in g.components) c.destroyed = true;
+                    g.destroyed = true;
+                    objects.Remove(g);
+                }
+            }
+            else if (obj is Transform)
+            {
+                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+            }
+            else if (obj is Component component)
+            {
+                Disable(component);
+                Teardown(component);
+                component.destroyed = true;
+                component.owner?.components.Remove(component);
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
+        }
+
+        private static void Disable(Component c)
+        {
+            if (c.destroyed || !c.live) return;
+            c.live = false;
+            if (c is MonoBehaviour mb) SendSimple(mb, "OnDisable");
+        }
+
+        private static void Teardown(Component c)
+        {
+            if (c.destroyed) return;
+            if (c is MonoBehaviour mb)
+            {
+                mb.StopAllCoroutines();
+                invokes.RemoveAll(i => ReferenceEquals(i.owner, mb));
+                if (mb.awoken) SendSimple(mb, "OnDestroy");
+            }
+            Guard(c.EngineOnDestroy);
+        }
+    }
+}
