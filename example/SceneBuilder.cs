@@ -63,6 +63,7 @@ namespace Example
             config.rotationSpeedY = 40;
             config.weaponMaxShakeSize = 2;
             config.windMaxPower = 10;
+            config.bestTargetPointsCurve = AnimationCurve.Linear(0, 0, 1, 1);
 
             Make.Object<DeveloperModeBehaviour>("DeveloperMode", managers).isDeveloper = options.Developer;
 
@@ -342,18 +343,18 @@ namespace Example
             level2.enemies.Add(Spawn(Configuration("ForestTargets", new[] { popUp }, showHide), 1, 0.4f));
 
             var level3 = new LevelConfig { sceneName = "Canyon", wind = -0.2f };
-            level3.winRule = new SerializedLevelWinRule { ruleType = SerializedLevelWinRule.WinRuleType.OUT_OF_TIME };
-            level3.winRule.outOfTimeRule.time = 30;
-            level3.loseRule = new SerializedLevelLoseRule { ruleType = SerializedLevelLoseRule.LoseRuleType.OUT_OF_AMMO };
-            level3.loseRule.outOfAmmoRule.ammo = 10;
+            level3.winRule = new SerializedLevelWinRule { ruleType = SerializedLevelWinRule.WinRuleType.TARGET_KILLS };
+            level3.winRule.killsRule.targetKills = 2;
+            level3.loseRule = new SerializedLevelLoseRule { ruleType = SerializedLevelLoseRule.LoseRuleType.OUT_OF_TIME };
+            level3.loseRule.outOfTimeRule.time = 45;
             level3.enemies.Add(Spawn(Configuration("CanyonSlider", new[] { board }, eased), 1));
             level3.enemies.Add(Spawn(Configuration("CanyonPopUps", new[] { popUp }, showEaseHide), 0, 0.25f));
 
             var level4 = new LevelConfig { sceneName = "Fort", wind = 0.1f };
-            level4.winRule = new SerializedLevelWinRule { ruleType = SerializedLevelWinRule.WinRuleType.TARGET_KILLS };
-            level4.winRule.killsRule.targetKills = 4;
-            level4.loseRule = new SerializedLevelLoseRule { ruleType = SerializedLevelLoseRule.LoseRuleType.OUT_OF_TIME };
-            level4.loseRule.outOfTimeRule.time = 50;
+            level4.winRule = new SerializedLevelWinRule { ruleType = SerializedLevelWinRule.WinRuleType.OUT_OF_TIME };
+            level4.winRule.outOfTimeRule.time = 30;
+            level4.loseRule = new SerializedLevelLoseRule { ruleType = SerializedLevelLoseRule.LoseRuleType.OUT_OF_AMMO };
+            level4.loseRule.outOfAmmoRule.ammo = 10;
             level4.enemies.Add(Spawn(Configuration("FortWalkers", new[] { popUp }, walk), 1, 0.2f));
             level4.enemies.Add(Spawn(Configuration("FortMixed", new[] { popUp }, mixed), 0, 0.2f));
 

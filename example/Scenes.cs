@@ -15,6 +15,13 @@ namespace Example
             Engine.RegisterScene("Forest", () => Build("Forest", new Vector3(-8, 1, 15)));
             Engine.RegisterScene("Canyon", () => Build("Canyon", new Vector3(9, 1, 20)));
             Engine.RegisterScene("Fort", () => Build("Fort", new Vector3(-9, 1, 22)));
+
+            // Blank placeholders for the level and rule icons the screens load.
+            foreach (var path in new[] { "Locations/Meadow/Icon", "Locations/Forest/Icon", "Locations/Canyon/Icon", "Locations/Fort/Icon",
+                "Rules/TargetKillsRule", "Rules/TargetPointsRule", "Rules/OutOfTimeRule", "Rules/OutOfAmmoRule", "Rules/DieRule" })
+            {
+                Engine.RegisterResource(path, new Sprite { name = path });
+            }
         }
 
         private static void Build(string name, Vector3 rockPosition)

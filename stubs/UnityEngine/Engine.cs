@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's player loop: the host's API to build scenes and run frames on a simulated clock.
+// Stand-in for the Unity engine's player loop (the host's API to build scenes and run frames on a simulated clock),
+// with UnityEngine.Time, Input and Screen reading that clock and the mouse and screen the host sets.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,30 +9,16 @@ namespace UnityEngine
     public static partial class Engine
     {
         private const int LogLimit = 2000;
-        private static int seed = 12345;
-
-        public static int Seed
-        {
-            get => seed;
-            set
-            {
-                seed = value;
-                Random.InitState(value);
-            }
-        }
+        internal const int Seed = 12345;
 
         public static string PrefsPath { get; set; } = "playerprefs.txt";
         public static string LogPath { get; set; }
         public static readonly List<string> Log = new List<string>();
-        public static readonly List<Exception> Exceptions = new List<Exception>();
-        public static bool QuitRequested { get; internal set; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         private static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
         private static string pendingScene;
-        internal static string activeSceneName = "";
         private static int loadDepth;
         private static int cloneDepth;
 
@@ -39,9 +26,8 @@ namespace UnityEngine
         internal static double fixedTime;
         internal static double realtime;
         internal static float deltaTime;
-        internal static float unscaledDeltaTime;
         internal static float timeScale = 1f;
-        internal static float fixedDeltaTime = 0.02f;
+        internal const float fixedDeltaTime = 0.02f;
         internal static int frameCount;
         internal static bool inFixedStep;
 
@@ -52,35 +38,29 @@ namespace UnityEngine
         internal static int screenWidth = 1280;
         internal static int screenHeight = 720;
 
-        static partial void ResetPhysics();
         static partial void ResetUi();
-        static partial void PhysicsStep();
 
         internal static double CurrentTime => inFixedStep ? fixedTime : time;
 
         public static void Frame(float dt)
         {
-            if (dt < 0f) dt = 0f;
             frameCount++;
-            unscaledDeltaTime = dt;
             realtime += dt;
             double scaled = (double)dt * timeScale;
             double target = time + scaled;
 
             RunStarts();
             inFixedStep = true;
-            try
+            while (fixedTime + fixedDeltaTime <= target + 1e-7)
             {
-                while (fixedTime + fixedDeltaTime <= target + 1e-7)
+                fixedTime += fixedDeltaTime;
+                foreach (Component c in ActiveComponents())
                 {
-                    fixedTime += fixedDeltaTime;
-                    FixedStep();
+                    if (!c.destroyed && c.EngineEnabled && c.owner.activeInHierarchy) Guard(c.EngineFixedUpdate);
                 }
+                SendToAll("FixedUpdate");
             }
-            finally
-            {
-                inFixedStep = false;
-            }
+            inFixedStep = false;
             time = target;
             deltaTime = (float)scaled;
 
@@ -91,25 +71,13 @@ namespace UnityEngine
                 if (!c.destroyed && c.EngineEnabled && c.owner.activeInHierarchy) Guard(c.EngineUpdate);
             }
             RunInvokes();
-            RunCoroutines(false);
+            RunCoroutines();
             SendToAll("LateUpdate");
             SendToAll("OnGUI");
-
-            RunCoroutines(true);
             RunDestroys();
             RunSceneLoad();
             mouseDown = false;
             mouseUp = false;
-        }
-
-        private static void FixedStep()
-        {
-            foreach (Component c in ActiveComponents())
-            {
-                if (!c.destroyed && c.EngineEnabled && c.owner.activeInHierarchy) Guard(c.EngineFixedUpdate);
-            }
-            SendToAll("FixedUpdate");
-            PhysicsStep();
         }
 
         public static void Reset()
@@ -125,26 +93,21 @@ namespace UnityEngine
             pendingDestroys.Clear();
             pendingScene = null;
             scenes.Clear();
-            resources.Clear();
-            activeSceneName = "";
+            Resources.registered.Clear();
             loadDepth = 0;
             cloneDepth = 0;
             time = fixedTime = realtime = 0;
-            deltaTime = unscaledDeltaTime = 0f;
+            deltaTime = 0f;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
             inFixedStep = false;
             mousePosition = Vector2.zero;
             mouseHeld = mouseDown = mouseUp = false;
             screenWidth = 1280;
             screenHeight = 720;
-            QuitRequested = false;
             PlayerPrefs.ClearCache();
             Log.Clear();
-            Exceptions.Clear();
-            Random.InitState(seed);
-            ResetPhysics();
+            Random.InitState(Seed);
             ResetUi();
         }
 
@@ -152,24 +115,19 @@ namespace UnityEngine
 
         public static void EndLoad()
         {
-            if (loadDepth == 0 || --loadDepth > 0) return;
-            Sync(ParentFirst(objects));
+            if (--loadDepth == 0) Sync(ParentFirst(objects));
         }
 
         public static void MarkPrefab(GameObject root)
         {
             Transform t = root.transform;
-            if (t.parentTransform != null)
-            {
-                t.parentTransform.children.Remove(t);
-                t.parentTransform = null;
-            }
+            t.parentTransform?.children.Remove(t);
+            t.parentTransform = null;
             root.isPrefabRoot = true;
         }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-
-        public static void RegisterResource(string path, Object obj) { resources[path] = obj; }
+        public static void RegisterResource(string path, Object asset) { Resources.registered[path] = asset; }
 
         public static void SetMouse(Vector2 position, bool held)
         {
@@ -188,6 +146,7 @@ namespace UnityEngine
 
         internal static void LoadScene(string name) { pendingScene = name; }
 
+        // At the end of the frame: every root not kept by DontDestroyOnLoad goes, then the registered builder runs.
         private static void RunSceneLoad()
         {
             if (pendingScene == null) return;
@@ -202,7 +161,6 @@ namespace UnityEngine
             {
                 if (!go.destroyed && go.transform.parentTransform == null && !go.isPrefabRoot && !go.keepOnLoad) DestroyNow(go);
             }
-            activeSceneName = name;
             BeginLoad();
             try
             {
@@ -218,20 +176,7 @@ namespace UnityEngine
         {
             Log.Add(line);
             if (Log.Count > LogLimit) Log.RemoveRange(0, Log.Count - LogLimit);
-            if (string.IsNullOrEmpty(LogPath)) return;
-            try
-            {
-                File.AppendAllText(LogPath, line + Environment.NewLine);
-            }
-            catch (IOException)
-            {
-            }
-        }
-
-        internal static void ReportException(Exception e)
-        {
-            Exceptions.Add(e);
-            Debug.LogException(e);
+            if (!string.IsNullOrEmpty(LogPath)) File.AppendAllText(LogPath, line + Environment.NewLine);
         }
 
         private static void Guard(Action action)
@@ -242,8 +187,37 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                ReportException(e);
+                Debug.LogException(e);
             }
         }
+    }
+
+    public static class Time
+    {
+        public static float time => (float)Engine.CurrentTime;
+        public static float deltaTime => Engine.inFixedStep ? Engine.fixedDeltaTime : Engine.deltaTime;
+        public static float unscaledTime => (float)Engine.realtime;
+        public static float realtimeSinceStartup => (float)Engine.realtime;
+        public static float fixedDeltaTime => Engine.fixedDeltaTime;
+
+        public static float timeScale
+        {
+            get => Engine.timeScale;
+            set => Engine.timeScale = value;
+        }
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition => Engine.mousePosition;
+        public static bool GetMouseButton(int button) => button == 0 && Engine.mouseHeld;
+        public static bool GetMouseButtonDown(int button) => button == 0 && Engine.mouseDown;
+        public static bool GetMouseButtonUp(int button) => button == 0 && Engine.mouseUp;
+    }
+
+    public static class Screen
+    {
+        public static int width => Engine.screenWidth;
+        public static int height => Engine.screenHeight;
     }
 }

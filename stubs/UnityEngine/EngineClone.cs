@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Instantiate: copies an object tree and the serialized fields of its components.
+// Stand-in for the Unity engine's Instantiate: copies an object tree and the serialized fields of its components,
+// pointing references inside the tree at the copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,50 +12,26 @@ namespace UnityEngine
     {
         private static readonly HashSet<Type> baseTypes = new HashSet<Type>
         {
-            typeof(object), typeof(ValueType), typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour),
-            typeof(Transform), typeof(RectTransform), typeof(ScriptableObject), typeof(GameObject)
+            typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform), typeof(RectTransform)
         };
 
         private static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion rotation)
         {
-            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (!(original is GameObject) && !(original is Component))
-            {
-                if (original is ScriptableObject)
-                {
-                    var so = (Object)CreateInstance(original.GetType());
-                    CopySerialized(original, so, original.GetType(), new Dictionary<object, object>(), 0);
-                    so.name = original.name + "(Clone)";
-                    return so;
-                }
-                Object asset = original.ShallowCopy();
-                asset.name = original.name + "(Clone)";
-                return asset;
-            }
-
             GameObject sourceRoot = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            var pairs = new List<KeyValuePair<GameObject, GameObject>>();
+            var sources = new List<GameObject>();
             GameObject root;
             cloneDepth++;
             try
             {
-                root = CloneTree(sourceRoot, null, map, pairs);
-                foreach (KeyValuePair<GameObject, GameObject> pair in pairs)
+                root = CloneTree(sourceRoot, null, map, sources);
+                foreach (GameObject source in sources)
                 {
-                    foreach (Component source in pair.Key.components)
+                    foreach (Component c in source.components)
                     {
-                        if (source is Transform || !map.TryGetValue(source, out object copy)) continue;
-                        CopySerialized(source, copy, source.GetType(), map, 0);
-                    }
-                }
-                foreach (KeyValuePair<GameObject, GameObject> pair in pairs)
-                {
-                    foreach (Component source in pair.Key.components.ToArray())
-                    {
-                        if (map.TryGetValue(source, out object copy)) Guard(() => ((Component)copy).EngineAfterClone(source));
+                        if (!(c is Transform) && map.TryGetValue(c, out object copy)) CopySerialized(c, copy, c.GetType(), map, 0);
                     }
                 }
                 root.name = sourceRoot.name + "(Clone)";
@@ -69,9 +46,9 @@ namespace UnityEngine
                 if (position.HasValue)
                 {
                     rt.position = position.Value;
-                    rt.rotation = rotation.Value;
+                    rt.rotation = rotation;
                 }
-                else if (Object.IsNull(parent) || worldPositionStays)
+                else if (Object.IsNull(parent))
                 {
                     rt.position = worldPosition;
                     rt.rotation = worldRotation;
@@ -85,11 +62,9 @@ namespace UnityEngine
             return original is GameObject ? root : (Object)map[original];
         }
 
-        private static GameObject CloneTree(GameObject source, GameObject parentCopy, Dictionary<object, object> map,
-            List<KeyValuePair<GameObject, GameObject>> pairs)
+        private static GameObject CloneTree(GameObject source, GameObject parentCopy, Dictionary<object, object> map, List<GameObject> sources)
         {
-            Type[] transformType = source.transform is RectTransform ? new[] { typeof(RectTransform) } : null;
-            var copy = new GameObject(source.name, transformType);
+            var copy = new GameObject(source.name, source.transform.GetType());
             copy.activeSelfFlag = source.activeSelfFlag;
             copy.layer = source.layer;
             copy.tag = source.tag;
@@ -101,7 +76,7 @@ namespace UnityEngine
             }
             map[source] = copy;
             map[source.transform] = copy.transform;
-            pairs.Add(new KeyValuePair<GameObject, GameObject>(source, copy));
+            sources.Add(source);
             foreach (Component component in source.components.ToArray())
             {
                 if (component is Transform || component.destroyed) continue;
@@ -113,7 +88,7 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform.children.ToArray())
             {
-                if (!child.destroyed) CloneTree(child.gameObject, copy, map, pairs);
+                if (!child.destroyed) CloneTree(child.gameObject, copy, map, sources);
             }
             return copy;
         }
@@ -148,41 +123,36 @@ namespace UnityEngine
             }
             if (depth > 10) return null;
             Type plain = IsSerializableType(type, true) ? type : declared;
-            object instance = CreateInstance(plain);
-            CopySerialized(value, instance, plain, map, depth + 1);
-            return instance;
-        }
-
-        private static object CreateInstance(Type type)
-        {
+            object instance;
             try
             {
-                return Activator.CreateInstance(type, true);
+                instance = Activator.CreateInstance(plain, true);
             }
             catch (MissingMethodException)
             {
-                return RuntimeHelpers.GetUninitializedObject(type);
+                instance = RuntimeHelpers.GetUninitializedObject(plain);
             }
+            CopySerialized(value, instance, plain, map, depth + 1);
+            return instance;
         }
 
         // Unity's rule: public or [SerializeField] fields, not [NonSerialized], of a serializable type.
         // The stand-in's own types also keep the values of their public auto-properties.
         private static List<FieldInfo> SerializedFields(Type type)
         {
-            if (fieldCache.TryGetValue(type, out List<FieldInfo> cached)) return cached;
-            var list = new List<FieldInfo>();
-            for (Type t = type; t != null && !baseTypes.Contains(t); t = t.BaseType)
+            if (fieldCache.TryGetValue(type, out List<FieldInfo> list)) return list;
+            list = new List<FieldInfo>();
+            for (Type t = type; t != typeof(object) && !baseTypes.Contains(t); t = t.BaseType)
             {
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo field in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (field.IsInitOnly || field.IsLiteral || field.IsNotSerialized) continue;
-                    bool chosen = field.IsPublic || field.IsDefined(typeof(SerializeField), false) || engineType && IsPublicAutoProperty(t, field);
+                    if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute))) continue;
+                    bool chosen = field.IsPublic || field.IsDefined(typeof(SerializeField)) || engineType && IsPublicAutoProperty(t, field);
                     if (chosen && IsSerializableType(field.FieldType, true)) list.Add(field);
                 }
             }
-            fieldCache[type] = list;
-            return list;
+            return fieldCache[type] = list;
         }
 
         private static bool IsPublicAutoProperty(Type type, FieldInfo field)
@@ -191,21 +161,17 @@ namespace UnityEngine
             if (!field.Name.StartsWith("<") || !field.Name.EndsWith(suffix)) return false;
             string name = field.Name.Substring(1, field.Name.Length - 1 - suffix.Length);
             PropertyInfo property = type.GetProperty(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
-            return property != null && property.GetMethod != null && property.GetMethod.IsPublic
-                && property.SetMethod != null && property.SetMethod.IsPublic;
+            return property?.GetMethod?.IsPublic == true && property.SetMethod?.IsPublic == true;
         }
 
         private static bool IsSerializableType(Type type, bool allowCollection)
         {
-            if (typeof(Delegate).IsAssignableFrom(type) || type.IsPointer || type.IsByRef) return false;
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)) return true;
-            if (typeof(Object).IsAssignableFrom(type)) return true;
+            if (typeof(Delegate).IsAssignableFrom(type)) return false;
+            if (type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type)) return true;
             if (type.IsArray) return allowCollection && type.GetArrayRank() == 1 && IsSerializableType(type.GetElementType(), false);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
                 return allowCollection && IsSerializableType(type.GetGenericArguments()[0], false);
-            if (type.IsValueType) return true;
-            if (type.Assembly == typeof(object).Assembly || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return false;
-            return (type.Attributes & TypeAttributes.Serializable) != 0;
+            return type.Assembly != typeof(object).Assembly && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false);
         }
     }
 }

@@ -4,79 +4,44 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    /// <summary>One sound the engine would have played.</summary>
-    public partial class AudioPlayEntry
+    // One sound the engine would have played.
+    public class AudioPlayEntry
     {
-        /// <summary>Time.time when it was played.</summary>
         public float time;
-        /// <summary>The clip's name, or "(none)" when no clip was set.</summary>
         public string clip;
-        /// <summary>Where it sounded in the world; null for a 2D sound.</summary>
+        // Null for a 2D sound.
         public Vector3? position;
-        /// <summary>Name of its mixer group; null when it had none.</summary>
         public string group;
-        /// <summary>True when nothing of it was heard (muted group, muted source or listener at zero).</summary>
+        // Nothing of it was heard: muted source or group, or listener at zero.
         public bool muted;
-
-        public override string ToString()
-        {
-            var where = position.HasValue ? " at " + position.Value.ToString() : string.Empty;
-            var through = group != null ? " [" + group + "]" : string.Empty;
-            return time.ToString("0.00") + "s " + clip + where + through + (muted ? " (muted)" : string.Empty);
-        }
     }
 
     public static partial class Engine
     {
-        /// <summary>Every sound played, oldest first; the host reads and clears it.</summary>
+        // Every sound played, oldest first; the host reads it.
         public static readonly List<AudioPlayEntry> Audio = new List<AudioPlayEntry>();
 
-        internal static void RecordAudio(AudioPlayEntry entry)
-        {
-            Audio.Add(entry);
-        }
-
-        /// <summary>Delivers IPointerDownHandler.OnPointerDown to target, or to its nearest parent that has a handler.</summary>
+        // Each of these goes to target, or to its nearest parent that has a handler.
         public static void PointerDown(GameObject target)
         {
-            var data = NewPointerData(target);
-            var handlerObject = Deliver<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
-            pressedObject = handlerObject;
+            Deliver<IPointerDownHandler>(target, h => h.OnPointerDown(NewPointerData()));
         }
 
-        /// <summary>Delivers IPointerUpHandler.OnPointerUp to target, or to its nearest parent that has a handler.</summary>
         public static void PointerUp(GameObject target)
         {
-            var data = NewPointerData(target);
-            data.pointerPress = pressedObject;
-            Deliver<IPointerUpHandler>(target, data, (h, d) => h.OnPointerUp(d));
-            pressedObject = null;
+            Deliver<IPointerUpHandler>(target, h => h.OnPointerUp(NewPointerData()));
         }
 
-        /// <summary>Down, up, then IPointerClickHandler.OnPointerClick on target or its nearest parent that has a handler.</summary>
         public static void Click(GameObject target)
         {
             PointerDown(target);
             PointerUp(target);
-            var data = NewPointerData(target);
-            data.clickCount = 1;
-            data.eligibleForClick = true;
-            Deliver<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick(d));
+            Deliver<IPointerClickHandler>(target, h => h.OnPointerClick(NewPointerData()));
         }
 
-        private static GameObject pressedObject;
-
-        private static PointerEventData NewPointerData(GameObject target)
+        private static PointerEventData NewPointerData()
         {
-            var position = (Vector2)Input.mousePosition;
-            return new PointerEventData(EventSystems.EventSystem.current)
-            {
-                position = position,
-                pressPosition = position,
-                button = PointerEventData.InputButton.Left,
-                pointerEnter = target,
-                clickTime = Time.unscaledTime
-            };
+            return new PointerEventData(EventSystem.current) { position = (Vector2)Input.mousePosition };
         }
 
         private static bool Receives(Component component)
@@ -89,50 +54,43 @@ namespace UnityEngine
             return behaviour == null || behaviour.enabled;
         }
 
-        private static GameObject Deliver<T>(GameObject target, PointerEventData data, System.Action<T, PointerEventData> call) where T : class, IEventSystemHandler
+        private static void Deliver<T>(GameObject target, System.Action<T> call) where T : class
         {
             if (target == null || !target.activeInHierarchy)
             {
-                return null;
+                return;
             }
             for (var t = target.transform; t != null; t = t.parent)
             {
-                var handlers = new List<T>();
+                var handlers = new List<Component>();
                 foreach (var component in t.gameObject.GetComponents<Component>())
                 {
-                    var handler = component as T;
-                    if (handler != null && Receives(component))
+                    if (component is T && Receives(component))
                     {
-                        handlers.Add(handler);
+                        handlers.Add(component);
+                    }
+                }
+                foreach (var handler in handlers)
+                {
+                    // A handler may disable another.
+                    if (Receives(handler))
+                    {
+                        call(handler as T);
                     }
                 }
                 if (handlers.Count > 0)
                 {
-                    if (typeof(T) != typeof(IPointerUpHandler))
-                    {
-                        data.pointerPress = t.gameObject;
-                    }
-                    foreach (var handler in handlers)
-                    {
-                        if (Receives(handler as Component))
-                        {
-                            call(handler, data);
-                        }
-                    }
-                    return t.gameObject;
+                    return;
                 }
             }
-            return null;
         }
 
         static partial void ResetUi()
         {
             Audio.Clear();
-            pressedObject = null;
-            EventSystems.EventSystem.current = null;
-            AudioListener.ResetState();
+            EventSystem.current = null;
+            AudioListener.volume = 1f;
             Social.ResetState();
-            iOS.NotificationServices.ResetState();
             Heyzap.HeyzapAds.ResetState();
         }
     }

@@ -13,7 +13,6 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal string method;
             internal double due;
-            internal float repeat;
             internal int frame;
         }
 
@@ -24,30 +23,25 @@ namespace UnityEngine
         // Waits are given as float seconds; this absorbs their rounding against the double clock.
         private const double TimeTolerance = 1e-5;
 
-        private const BindingFlags AnyInstance = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
         // A message method by name on the type or its script base classes (any access level);
         // argType null means a method without parameters.
         internal static MethodInfo FindMessage(Type type, string name, Type argType)
         {
             var key = (type, name, argType);
-            if (messageCache.TryGetValue(key, out MethodInfo cached)) return cached;
-            MethodInfo found = null;
-            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
+            if (messageCache.TryGetValue(key, out MethodInfo found)) return found;
+            for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
             {
-                foreach (MethodInfo m in t.GetMethods(AnyInstance))
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    ParameterInfo[] ps = m.GetParameters();
-                    if (argType == null ? ps.Length == 0 : ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(argType))
+                    ParameterInfo[] ps = m.Name == name ? m.GetParameters() : null;
+                    if (ps != null && (argType == null ? ps.Length == 0 : ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(argType)))
                     {
                         found = m;
                         break;
                     }
                 }
             }
-            messageCache[key] = found;
-            return found;
+            return messageCache[key] = found;
         }
 
         internal static void Call(Object target, MethodInfo method, object[] args)
@@ -59,7 +53,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                ReportException(e);
+                Debug.LogException(e);
             }
         }
 
@@ -75,10 +69,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
             {
                 if (go.destroyed || !go.activeInHierarchy || go.InPrefab) continue;
-                foreach (Component c in go.components)
-                {
-                    if (!c.destroyed) list.Add(c);
-                }
+                list.AddRange(go.components.FindAll(c => !c.destroyed));
             }
             return list;
         }
@@ -87,9 +78,7 @@ namespace UnityEngine
         {
             foreach (Component c in ActiveComponents())
             {
-                if (!(c is MonoBehaviour mb)) continue;
-                MethodInfo method = FindMessage(mb.GetType(), message, null);
-                if (method != null && mb.live && mb.started && !mb.destroyed) Call(mb, method, null);
+                if (c is MonoBehaviour mb && mb.live && mb.started && !mb.destroyed) SendSimple(mb, message);
             }
         }
 
@@ -143,15 +132,9 @@ namespace UnityEngine
 
         internal static List<GameObject> Subtree(GameObject root)
         {
-            var list = new List<GameObject>();
-            AddSubtree(root.transform, list);
+            var list = new List<GameObject> { root };
+            foreach (Transform child in root.transform.children.ToArray()) list.AddRange(Subtree(child.gameObject));
             return list;
-        }
-
-        private static void AddSubtree(Transform t, List<GameObject> list)
-        {
-            list.Add(t.gameObject);
-            foreach (Transform child in t.children.ToArray()) AddSubtree(child, list);
         }
 
         // Creation order, but every parent before its children.
@@ -171,14 +154,6 @@ namespace UnityEngine
             result.Add(go);
         }
 
-        internal static IEnumerable<GameObject> SceneObjects()
-        {
-            foreach (GameObject go in objects.ToArray())
-            {
-                if (!go.destroyed && !go.InPrefab) yield return go;
-            }
-        }
-
         internal static IEnumerable<Object> FindObjects(Type type)
         {
             foreach (GameObject go in objects.ToArray())
@@ -194,72 +169,24 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
-        internal static string PathOf(GameObject go)
-        {
-            Transform parent = go.transform.parentTransform;
-            return parent == null ? go.name : PathOf(parent.gameObject) + "/" + go.name;
-        }
-
-        internal static int RootIndex(GameObject go)
-        {
-            int index = 0;
-            foreach (GameObject other in SceneObjects())
-            {
-                if (other.transform.parentTransform != null) continue;
-                if (ReferenceEquals(other, go)) return index;
-                index++;
-            }
-            return -1;
-        }
-
-        // Coroutines: a stack of enumerators (nested IEnumerators run inside their parent).
+        // Runs a coroutine to its next yield: null waits a frame, WaitForSeconds waits scaled time.
         internal static void Step(Coroutine co)
         {
-            while (!co.done)
+            try
             {
-                if (co.stack.Count == 0)
-                {
-                    co.done = true;
-                    return;
-                }
-                IEnumerator top = co.stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    co.done = true;
-                    ReportException(e);
-                    return;
-                }
-                if (co.done) return;
-                if (!moved)
-                {
-                    co.stack.Pop();
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    co.stack.Push(nested);
-                    continue;
-                }
-                if (yielded is Coroutine other)
-                {
-                    if (other.done) continue;
-                    co.waitFor = other;
-                    return;
-                }
-                co.yieldFrame = frameCount;
-                if (yielded is WaitForSeconds wait) co.waitUntil = CurrentTime + wait.seconds;
-                else if (yielded is WaitForEndOfFrame) co.endOfFrame = true;
-                return;
+                if (!co.routine.MoveNext()) co.done = true;
             }
+            catch (Exception e)
+            {
+                co.done = true;
+                Debug.LogException(e);
+            }
+            if (co.done) return;
+            co.yieldFrame = frameCount;
+            if (co.routine.Current is WaitForSeconds wait) co.waitUntil = CurrentTime + wait.seconds;
         }
 
-        private static void RunCoroutines(bool endOfFrame)
+        private static void RunCoroutines()
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
@@ -267,32 +194,19 @@ namespace UnityEngine
                 if (Object.IsNull(co.owner) || !co.owner.gameObject.activeInHierarchy)
                 {
                     co.done = true;
-                    continue;
                 }
-                if (co.endOfFrame != endOfFrame) continue;
-                if (endOfFrame)
+                else if (frameCount > co.yieldFrame && (co.waitUntil < 0 || time >= co.waitUntil - TimeTolerance))
                 {
-                    co.endOfFrame = false;
-                }
-                else if (co.waitFor != null)
-                {
-                    if (!co.waitFor.done) continue;
-                    co.waitFor = null;
-                }
-                else
-                {
-                    if (frameCount <= co.yieldFrame) continue;
-                    if (co.waitUntil >= 0 && time < co.waitUntil - TimeTolerance) continue;
                     co.waitUntil = -1;
+                    Step(co);
                 }
-                Step(co);
             }
             coroutines.RemoveAll(co => co.done);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, due = CurrentTime + delay, repeat = repeat, frame = frameCount });
+            invokes.Add(new InvokeEntry { owner = owner, method = method, due = CurrentTime + delay, frame = frameCount });
         }
 
         private static void RunInvokes()
@@ -303,21 +217,14 @@ namespace UnityEngine
                 if (Object.IsNull(entry.owner))
                 {
                     invokes.Remove(entry);
-                    continue;
                 }
-                if (entry.frame >= frameCount || time < entry.due - TimeTolerance) continue;
-                if (entry.repeat > 0f)
-                {
-                    entry.due += entry.repeat;
-                    entry.frame = frameCount;
-                }
-                else
+                else if (entry.frame < frameCount && time >= entry.due - TimeTolerance)
                 {
                     invokes.Remove(entry);
+                    MethodInfo method = FindMessage(entry.owner.GetType(), entry.method, null);
+                    if (method == null) Debug.LogError("Trying to Invoke method: " + entry.owner.GetType().Name + "." + entry.method + " couldn't be called.");
+                    else Call(entry.owner, method, null);
                 }
-                MethodInfo method = FindMessage(entry.owner.GetType(), entry.method, null);
-                if (method == null) Debug.LogError("Trying to Invoke method: " + entry.owner.GetType().Name + "." + entry.method + " couldn't be called.");
-                else Call(entry.owner, method, null);
             }
         }
 
@@ -326,24 +233,19 @@ namespace UnityEngine
             pendingDestroys.Add(new KeyValuePair<Object, double>(obj, CurrentTime + Math.Max(0f, delay)));
         }
 
+        // Destroy takes effect at the end of the frame (or once its delay has passed).
         private static void RunDestroys()
         {
             for (int i = 0; i < pendingDestroys.Count;)
             {
                 KeyValuePair<Object, double> entry = pendingDestroys[i];
-                if (Object.IsNull(entry.Key))
-                {
-                    pendingDestroys.RemoveAt(i);
-                }
-                else if (entry.Value <= time + TimeTolerance)
-                {
-                    pendingDestroys.RemoveAt(i);
-                    DestroyNow(entry.Key);
-                }
-                else
+                if (!Object.IsNull(entry.Key) && entry.Value > time + TimeTolerance)
                 {
                     i++;
+                    continue;
                 }
+                pendingDestroys.RemoveAt(i);
+                DestroyNow(entry.Key);
             }
         }
 
@@ -361,8 +263,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in g.components.ToArray()) Teardown(c);
                 }
-                Transform t = go.transform;
-                if (t.parentTransform != null) t.parentTransform.children.Remove(t);
+                go.transform.parentTransform?.children.Remove(go.transform);
                 foreach (GameObject g in tree)
                 {
                     foreach (Component c in g.components) c.destroyed = true;
@@ -370,16 +271,12 @@ namespace UnityEngine
                     objects.Remove(g);
                 }
             }
-            else if (obj is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-            }
             else if (obj is Component component)
             {
                 Disable(component);
                 Teardown(component);
                 component.destroyed = true;
-                component.owner?.components.Remove(component);
+                component.owner.components.Remove(component);
             }
             else
             {

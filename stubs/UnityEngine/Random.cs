@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.Random (seeded from Engine.Seed so runs repeat).
 namespace UnityEngine
 {
-    public static partial class Random
+    public static class Random
     {
         private static System.Random rng = new System.Random(Engine.Seed);
 
@@ -29,31 +29,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = insideUnitSphere;
-                    if (v.sqrMagnitude > 1e-6f) return v.normalized;
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
     }
 }

@@ -1,18 +1,20 @@
-// Stand-in for the Unity engine's UnityEngine.Resources (what the host registered under a path, else null).
-using System;
+// Stand-in for Unity's UnityEngine.Resources and its image assets: a load gets what the host registered under the path, else null.
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public static partial class Resources
+    public static class Resources
     {
-        public static Object Load(string path) => Engine.resources.TryGetValue(path, out Object obj) && !Object.IsNull(obj) ? obj : null;
+        internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 
-        public static Object Load(string path, Type systemTypeInstance)
+        public static T Load<T>(string path) where T : Object
         {
-            Object obj = Load(path);
-            return obj != null && systemTypeInstance.IsInstanceOfType(obj) ? obj : null;
+            Object found;
+            return registered.TryGetValue(path, out found) ? found as T : null;
         }
-
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
     }
+
+    public class Texture : Object { }
+
+    public sealed class Sprite : Object { }
 }

@@ -1,77 +1,112 @@
-// Stand-in for Unity's UnityEngine.Social (routes to the active platform; by default the local sign-in service stand-in).
+// Stand-in for Unity's UnityEngine.Social on the local sign-in service: one player, scores and achievements kept in memory, no friends.
 using System;
+using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
+using UnityEngine.SocialPlatforms.Impl;
 
 namespace UnityEngine
 {
-    public static partial class Social
+    public static class Social
     {
-        private static ISocialPlatform s_Active;
-
-        public static ISocialPlatform Active
-        {
-            get { return s_Active ?? (s_Active = new Local()); }
-            set { s_Active = value; }
-        }
+        private static LocalUser s_LocalUser = new LocalUser();
+        private static readonly Dictionary<string, Score> s_Scores = new Dictionary<string, Score>();
+        private static readonly Dictionary<string, Achievement> s_Achievements = new Dictionary<string, Achievement>();
 
         public static ILocalUser localUser
         {
-            get { return Active.localUser; }
+            get { return s_LocalUser; }
         }
 
-        public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
+        private static bool VerifyUser()
         {
-            Active.LoadUsers(userIDs, callback);
+            if (!s_LocalUser.authenticated)
+            {
+                Debug.LogError("You need to authenticate the local user first");
+            }
+            return s_LocalUser.authenticated;
         }
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            Active.ReportProgress(achievementID, progress, callback);
-        }
-
-        public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
-        {
-            Active.LoadAchievementDescriptions(callback);
+            var ok = VerifyUser();
+            if (ok)
+            {
+                Achievement achievement;
+                if (!s_Achievements.TryGetValue(achievementID, out achievement))
+                {
+                    s_Achievements[achievementID] = achievement = new Achievement { id = achievementID };
+                }
+                achievement.percentCompleted = Math.Max(achievement.percentCompleted, progress);
+            }
+            callback(ok);
         }
 
         public static void LoadAchievements(Action<IAchievement[]> callback)
         {
-            Active.LoadAchievements(callback);
+            callback(VerifyUser() ? new List<IAchievement>(s_Achievements.Values).ToArray() : new IAchievement[0]);
         }
 
+        // Keeps the player's best (highest) score on the board.
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
-            Active.ReportScore(score, board, callback);
+            var ok = VerifyUser();
+            if (ok)
+            {
+                Score best;
+                if (!s_Scores.TryGetValue(board, out best))
+                {
+                    s_Scores[board] = new Score { value = score };
+                }
+                else if (score > best.value)
+                {
+                    best.value = score;
+                }
+            }
+            callback(ok);
         }
 
+        // The player's score is the board's only one.
         public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
         {
-            Active.LoadScores(leaderboardID, callback);
+            Score score;
+            callback(VerifyUser() && s_Scores.TryGetValue(leaderboardID, out score) ? new IScore[] { score } : new IScore[0]);
         }
 
         public static ILeaderboard CreateLeaderboard()
         {
-            return Active.CreateLeaderboard();
+            return new Leaderboard();
         }
 
-        public static IAchievement CreateAchievement()
+        // Shown to a global board whose range starts at 1.
+        internal static void LoadScores(Leaderboard board, Action<bool> callback)
         {
-            return Active.CreateAchievement();
+            var ok = VerifyUser();
+            if (ok)
+            {
+                Score score;
+                s_Scores.TryGetValue(board.id, out score);
+                board.localUserScore = score;
+                var shown = score != null && board.userScope == UserScope.Global && board.range.from <= 1;
+                board.scores = shown ? new IScore[] { score } : new IScore[0];
+            }
+            callback(ok);
         }
 
         public static void ShowAchievementsUI()
         {
-            Active.ShowAchievementsUI();
+            Console.WriteLine("[social] achievements view");
         }
 
         public static void ShowLeaderboardUI()
         {
-            Active.ShowLeaderboardUI();
+            Console.WriteLine("[social] leaderboard view");
         }
 
         internal static void ResetState()
         {
-            s_Active = null;
+            s_LocalUser = new LocalUser();
+            s_Scores.Clear();
+            s_Achievements.Clear();
         }
     }
 }

@@ -1,17 +1,8 @@
-// Stand-in for Unity's UnityEngine.SocialPlatforms interfaces (the sign-in service's player, scores, leaderboards, achievements).
+// Stand-in for Unity's UnityEngine.SocialPlatforms (the local player, its achievements, scores and leaderboards).
 using System;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public enum UserState
-    {
-        Online,
-        OnlineAndAway,
-        OnlineAndBusy,
-        Offline,
-        Playing
-    }
-
     public enum UserScope
     {
         Global,
@@ -20,12 +11,10 @@ namespace UnityEngine.SocialPlatforms
 
     public enum TimeScope
     {
-        Today,
-        Week,
-        AllTime
+        AllTime = 2
     }
 
-    public partial struct Range
+    public struct Range
     {
         public int from;
         public int count;
@@ -37,89 +26,70 @@ namespace UnityEngine.SocialPlatforms
         }
     }
 
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-        bool isFriend { get; }
-        UserState state { get; }
-        Texture2D image { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        void Authenticate(Action<bool, string> callback);
-        void LoadFriends(Action<bool> callback);
-        IUserProfile[] friends { get; }
         bool authenticated { get; }
-        bool underage { get; }
     }
 
     public interface IScore
     {
-        void ReportScore(Action<bool> callback);
-        string leaderboardID { get; set; }
         long value { get; set; }
-        DateTime date { get; }
-        string formattedValue { get; }
-        string userID { get; }
-        int rank { get; }
+    }
+
+    public interface IAchievement
+    {
+        string id { get; set; }
     }
 
     public interface ILeaderboard
     {
-        void SetUserFilter(string[] userIDs);
         void LoadScores(Action<bool> callback);
-        bool loading { get; }
         string id { get; set; }
         UserScope userScope { get; set; }
         Range range { get; set; }
         TimeScope timeScope { get; set; }
         IScore localUserScore { get; }
-        uint maxRange { get; }
         IScore[] scores { get; }
-        string title { get; }
+    }
+}
+
+namespace UnityEngine.SocialPlatforms.Impl
+{
+    public class LocalUser : ILocalUser
+    {
+        public bool authenticated { get; private set; }
+
+        public void Authenticate(Action<bool> callback)
+        {
+            authenticated = true;
+            callback(true);
+        }
     }
 
-    public interface IAchievement
+    public class Score : IScore
     {
-        void ReportProgress(Action<bool> callback);
-        string id { get; set; }
-        double percentCompleted { get; set; }
-        bool completed { get; }
-        bool hidden { get; }
-        DateTime lastReportedDate { get; }
+        public long value { get; set; }
     }
 
-    public interface IAchievementDescription
+    public class Achievement : IAchievement
     {
-        string id { get; set; }
-        string title { get; }
-        Texture2D image { get; }
-        string achievedDescription { get; }
-        string unachievedDescription { get; }
-        bool hidden { get; }
-        int points { get; }
+        public string id { get; set; }
+        public double percentCompleted { get; set; }
     }
 
-    public interface ISocialPlatform
+    public class Leaderboard : ILeaderboard
     {
-        ILocalUser localUser { get; }
-        void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback);
-        void ReportProgress(string achievementID, double progress, Action<bool> callback);
-        void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback);
-        void LoadAchievements(Action<IAchievement[]> callback);
-        IAchievement CreateAchievement();
-        void ReportScore(long score, string board, Action<bool> callback);
-        void LoadScores(string leaderboardID, Action<IScore[]> callback);
-        ILeaderboard CreateLeaderboard();
-        void ShowAchievementsUI();
-        void ShowLeaderboardUI();
-        void Authenticate(ILocalUser user, Action<bool> callback);
-        void Authenticate(ILocalUser user, Action<bool, string> callback);
-        void LoadFriends(ILocalUser user, Action<bool> callback);
-        void LoadScores(ILeaderboard board, Action<bool> callback);
-        bool GetLoading(ILeaderboard board);
+        public string id { get; set; }
+        public UserScope userScope { get; set; }
+        public Range range { get; set; }
+        public TimeScope timeScope { get; set; }
+        public IScore localUserScore { get; internal set; }
+        public IScore[] scores { get; internal set; }
+
+        public void LoadScores(Action<bool> callback)
+        {
+            Social.LoadScores(this, callback);
+        }
     }
 }
