@@ -331,6 +331,12 @@ namespace Tests
                 play.Shoot("0 -300");
                 var sounds = play.Sounds();
                 Assert.True(sounds.IndexOf("HIT_WOOD positioned") < sounds.IndexOf("HIT_DIRT positioned"));
+                for (int shot = 3; shot <= 6; shot++)
+                {
+                    Assert.DoesNotContain("crossbow-reload", play.Sounds());
+                    play.Shoot("0 -300", 1f);
+                }
+                Assert.Contains("crossbow-reload", play.Sounds());
 
                 var button = GameObject.Find("pauseButton");
                 Engine.PointerDown(button);

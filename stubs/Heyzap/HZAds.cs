@@ -1,7 +1,7 @@
 // Stand-in for the Heyzap ads SDK's HZInterstitialAd, HZIncentivizedAd and HZBannerAd (answers through the listeners at once; no fill unless a test set it).
 namespace Heyzap
 {
-    public class HZInterstitialAd
+    public class HZFullscreenAd<T>
     {
         public delegate void AdDisplayListener(string adState, string adTag);
 
@@ -22,53 +22,34 @@ namespace Heyzap
             return HeyzapAds.Fills;
         }
 
-        public static void ShowWithOptions(HZShowOptions showOptions)
+        protected static void Show(string kind, string tag, params string[] states)
         {
-            var tag = showOptions.Tag;
             if (!HeyzapAds.Fills)
             {
                 s_Listener?.Invoke("failed", tag);
                 return;
             }
-            UnityEngine.Debug.Log("Heyzap interstitial shown: " + tag);
-            s_Listener?.Invoke("show", tag);
-            s_Listener?.Invoke("hide", tag);
+            UnityEngine.Debug.Log("Heyzap " + kind + " shown: " + tag);
+            foreach (var state in states)
+            {
+                s_Listener?.Invoke(state, tag);
+            }
         }
     }
 
-    public class HZIncentivizedAd
+    public class HZInterstitialAd : HZFullscreenAd<HZInterstitialAd>
     {
-        public delegate void AdDisplayListener(string adState, string adTag);
-
-        internal static AdDisplayListener s_Listener;
-
-        public static void SetDisplayListener(AdDisplayListener listener)
+        public static void ShowWithOptions(HZShowOptions showOptions)
         {
-            s_Listener = listener;
+            Show("interstitial", showOptions.Tag, "show", "hide");
         }
+    }
 
-        public static void Fetch()
-        {
-            s_Listener?.Invoke(HeyzapAds.Fills ? "available" : "fetch_failed", HZShowOptions.DEFAULT_TAG);
-        }
-
-        public static bool IsAvailable()
-        {
-            return HeyzapAds.Fills;
-        }
-
+    public class HZIncentivizedAd : HZFullscreenAd<HZIncentivizedAd>
+    {
         public static void ShowWithOptions(HZIncentivizedShowOptions showOptions)
         {
-            var tag = showOptions.Tag;
-            if (!HeyzapAds.Fills)
-            {
-                s_Listener?.Invoke("failed", tag);
-                return;
-            }
-            UnityEngine.Debug.Log("Heyzap rewarded video shown: " + tag);
-            s_Listener?.Invoke("show", tag);
-            s_Listener?.Invoke("incentivized_result_complete", tag);
-            s_Listener?.Invoke("hide", tag);
+            Show("rewarded video", showOptions.Tag, "show", "incentivized_result_complete", "hide");
         }
     }
 

@@ -46,21 +46,13 @@ namespace UnityEngine
             callback(VerifyUser() ? new List<IAchievement>(s_Achievements.Values).ToArray() : new IAchievement[0]);
         }
 
-        // Keeps the player's best (highest) score on the board.
+        // Keeps the player's last reported score on the board.
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             var ok = VerifyUser();
             if (ok)
             {
-                Score best;
-                if (!s_Scores.TryGetValue(board, out best))
-                {
-                    s_Scores[board] = new Score { value = score };
-                }
-                else if (score > best.value)
-                {
-                    best.value = score;
-                }
+                s_Scores[board] = new Score { value = score };
             }
             callback(ok);
         }
