@@ -325,7 +325,7 @@ namespace Example
             }
         }
 
-        /// <summary>Sounds played since the last call.</summary>
+        /// <summary>Sounds played since the last call, then the looping sounds still playing.</summary>
         public List<string> NewSounds()
         {
             var lines = new List<string>();
@@ -335,6 +335,8 @@ namespace Example
                 var where = entry.position.HasValue ? "at " + Format(entry.position.Value) : "2D";
                 lines.Add("  " + entry.clip + " " + where + " group " + (entry.group ?? "-") + (entry.muted ? " muted" : string.Empty));
             }
+            var looping = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.loop && a.isPlaying).Select(a => a.clip.name);
+            lines.Add("  looping now: " + (looping.Any() ? string.Join(", ", looping) : "nothing"));
             return lines;
         }
 
