@@ -50,6 +50,7 @@ namespace Tests
 
                 play.Do("wait 1.5");
                 Assert.Equal("TitleState", play.State);
+                Assert.Equal(4, play.Printed.Split("[notification]").Length - 1);
             }
         }
 
