@@ -221,9 +221,9 @@ namespace Tests
                 play.Do("wait 9", "click startButton", "click 4", "click playButton", "wait 1", "click startButton", "wait 30");
                 Assert.Equal("SuccessState", play.State);
                 Assert.Contains(play.Screen, l => l.StartsWith("  text timeText: 00:3"));
-                IScore[] scores = null;
-                Social.LoadScores("LEADERBOARD_ID_LEVEL_4", s => scores = s);
-                Assert.InRange(scores.Single().value, 29000, 32000);
+                long best = 0;
+                Manager.Get<SocialPlatformManager>().social.LoadBestScore("LEADERBOARD_ID_LEVEL_4", score => best = score.value);
+                Assert.InRange(best, 29000, 32000);
 
                 play.Do("click leadershipsButton", "click nextLevelButton");
                 Assert.Contains("[social] leaderboard view", play.Printed);

@@ -57,13 +57,6 @@ namespace UnityEngine
             callback(ok);
         }
 
-        // The player's score is the board's only one.
-        public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
-        {
-            Score score;
-            callback(VerifyUser() && s_Scores.TryGetValue(leaderboardID, out score) ? new IScore[] { score } : new IScore[0]);
-        }
-
         public static ILeaderboard CreateLeaderboard()
         {
             return new Leaderboard();
