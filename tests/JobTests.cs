@@ -52,6 +52,12 @@ namespace Tests
                 Assert.Equal("TitleState", play.State);
                 Assert.Equal(4, play.Printed.Split("[notification]").Length - 1);
             }
+            using (var play = new Play())
+            {
+                Heyzap.HeyzapAds.SetTestFill(true);
+                play.Do("wait 0.5");
+                Assert.Equal("TitleState", play.State);
+            }
         }
 
         [Fact]
@@ -107,19 +113,22 @@ namespace Tests
             using (var play = new Play(Progress(3)))
             {
                 play.Do("wait 9", "click startButton");
-                Social.ReportScore(41500, "LEADERBOARD_ID_LEVEL_4", ok => { });
-
+                PlayerPrefs.SetFloat("LEADERBOARD_ID_LEVEL_4", 37.2f);
                 play.Do("click 4");
                 Assert.Equal("StartLevelState", play.State);
-                Assert.Contains("  text playerScoreText: 00:41", play.Screen);
-                Assert.Contains("  text bestScoreText: 00:41", play.Screen);
-                Assert.DoesNotContain(play.Screen, l => l.Contains("friendScoreText"));
+                Assert.Contains("  text playerScoreText: 00:37", play.Screen);
 
                 play.Do("click rankingsButton", "click backToMapButton");
                 Assert.Contains("[social] leaderboard view", play.Printed);
                 Assert.Equal("ChooseLevelState", play.State);
 
-                play.Do("click 4", "click playButton", "wait 1");
+                Social.ReportScore(41500, "LEADERBOARD_ID_LEVEL_4", ok => { });
+                play.Do("click 4");
+                Assert.Contains("  text playerScoreText: 00:41", play.Screen);
+                Assert.Contains("  text bestScoreText: 00:41", play.Screen);
+                Assert.DoesNotContain(play.Screen, l => l.Contains("friendScoreText"));
+
+                play.Do("click playButton", "wait 1");
                 Assert.Equal("DisplayRulesState", play.State);
             }
         }
@@ -138,10 +147,10 @@ namespace Tests
                 play.Do("click startButton", "wait 3");
                 Assert.Equal("GameplayState", play.State);
                 Assert.Contains("  text pointsText: 0 / 200", play.Screen);
-                Assert.Contains(play.Screen, l => l.StartsWith("  text whiteTimerText: 00:0"));
+                Assert.Contains("  text whiteTimerText: 00:03", play.Screen);
                 var player = UnityEngine.Object.FindObjectOfType<Gameplay.Player.Player>();
                 var stand = UnityEngine.Object.FindObjectOfType<Scenery>().GetPlayerPositionTransformForLevelNo(2).position;
-                Assert.Equal(stand.x, player.transform.position.x, 2);
+                Assert.Equal(stand + Vector3.up * player.heightAboveGround, player.transform.position);
                 Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Enemy>());
             }
         }
@@ -160,9 +169,11 @@ namespace Tests
                 Assert.True(UnityEngine.Object.FindObjectOfType<PlayerCrosshair>().crosshairImage.color.a > 0f);
 
                 play.Do("release", "wait 2");
-                play.Shoot();
+                Assert.Equal("Rock", GameObject.Find("BulletHole(Clone)").transform.parent.name);
+                play.Shoot(null, 1f);
                 Assert.Contains("  text arrowsText: x6", play.Screen);
                 Assert.Contains("  text killsText: 1 / 3", play.Screen);
+                Assert.Contains("  hit camera", play.Screen);
                 Assert.Contains("HIT_WOOD positioned", play.Sounds());
             }
         }
@@ -173,20 +184,49 @@ namespace Tests
             using (var play = new Play())
             {
                 play.PlayLevel(1);
-                ShootAllTargets(play);
+                play.Shoot("0 40");
+                play.Shoot("-100 0");
+                play.Shoot("100 0");
+                Manager.Get<RulesManager>().stats.remainingAmmo = 1;
+                play.Shoot();
                 Assert.Equal("SuccessState", play.State);
                 Assert.Equal(1, PlayerPrefs.GetInt("levelsFinished"));
                 IAchievement[] achievements = null;
                 Social.LoadAchievements(a => achievements = a);
                 Assert.Contains(achievements, a => a.id == "ACHIEVEMENT_ID_FINISHED_FIRST_LEVEL");
+
+                play.Do("click restartButton", "wait 1", "click startButton");
+                foreach (var target in UnityEngine.Object.FindObjectsOfType<Enemy>())
+                {
+                    target.Dispose();
+                }
+                play.Do("wait 1");
+                Assert.Contains("  text reasonText: OUT OF TARGETS", play.Screen);
+                play.Do("click backToMapButton");
+                Assert.Equal("ChooseLevelState", play.State);
             }
             using (var play = new Play(Progress(1)))
             {
                 play.PlayLevel(2);
-                play.Do("wait 46");
+                Manager.Get<RulesManager>().stats.points = 165;
+                play.Do("press", "wait 0.3", "release", "wait 0.1");
+                var arrow = UnityEngine.Object.FindObjectOfType<Arrow>().GetComponent<Rigidbody>();
+                float sideways = arrow.velocity.x;
+                play.Do("wait 0.2");
+                Assert.True(arrow.velocity.x - sideways > 0.3f);
+
+                play.Do("wait 0.5");
+                Assert.Contains("  text pointsText: 200 / 200", play.Screen);
+                Assert.Contains(play.Screen, l => l.StartsWith("  label 35 "));
+                play.Do("wait 1", "click backToMapButton");
+                Assert.Equal(2, PlayerPrefs.GetInt("levelsFinished"));
+                Assert.Equal("ChooseLevelState", play.State);
+
+                play.Do("click 2", "wait 1", "click startButton", "wait 46");
                 Assert.Equal("FailureState", play.State);
                 Assert.Contains("  text reasonText: OUT OF TIME", play.Screen);
-                Assert.Equal(1, PlayerPrefs.GetInt("failures-for-current-level"));
+                play.Do("click restartButton", "wait 1");
+                Assert.Contains("  text levelText: 2", play.Screen);
             }
         }
 
@@ -228,6 +268,9 @@ namespace Tests
                 play.Do("click leadershipsButton", "click nextLevelButton");
                 Assert.Contains("[social] leaderboard view", play.Printed);
                 Assert.Equal("RateUsState", play.State);
+                play.Do("click returnButton");
+                Assert.Equal("ChooseLevelState", play.State);
+                Assert.Equal(0, PlayerPrefs.GetInt("ratedAlreadyPrefID"));
             }
         }
 
@@ -239,7 +282,7 @@ namespace Tests
             {
                 play.PlayLevel(1);
                 ShootAllTargets(play);
-                play.Do("click nextLevelButton", "click star5");
+                play.Do("click nextLevelButton", "click star4");
                 Assert.Contains("[open] market://details?id=com.example.crossbow", play.Printed);
                 Assert.Equal(1, PlayerPrefs.GetInt("ratedAlreadyPrefID"));
                 play.Do("wait 1");
@@ -249,8 +292,12 @@ namespace Tests
             {
                 play.PlayLevel(1);
                 ShootAllTargets(play);
-                play.Do("click nextLevelButton", "click star2");
+                play.Do("click nextLevelButton", "click star3");
                 Assert.Equal("FeedbackState", play.State);
+                play.Do("click returnButton");
+                Assert.Equal("RateUsState", play.State);
+
+                play.Do("click star3");
 
                 play.Do("type Too hard to aim", "click sendButton");
                 var clock = Stopwatch.StartNew();
@@ -268,17 +315,24 @@ namespace Tests
         [Fact]
         public void Failure_OffersSkipAfterThreeFailuresAndSkipLoadsTheNextLevel()
         {
-            using (var play = new Play(Progress(0, 2)))
+            using (var play = new Play(Progress(0, 1), withServer: false))
             {
                 play.PlayLevel(1);
                 MissUntilOutOfArrows(play);
                 Assert.Equal("FailureState", play.State);
                 Assert.Contains("  text reasonText: OUT OF AMMO", play.Screen);
+                Assert.DoesNotContain(play.Screen, l => l.Contains("skipButton"));
+
+                play.Do("click restartButton", "wait 1", "click startButton");
+                MissUntilOutOfArrows(play);
+                Assert.Equal(3, PlayerPrefs.GetInt("failures-for-current-level"));
                 Assert.Contains("  button skipButton [Skip]", play.Screen);
 
                 play.Do("click skipButton");
                 Assert.Equal("PreRewardedAdState", play.State);
-                play.Do("click okButton", "wait 1");
+                play.Do("click returnButton");
+                Assert.Equal("FailureState", play.State);
+                play.Do("click skipButton", "click okButton", "wait 1");
                 Assert.Equal(1, PlayerPrefs.GetInt("levelsFinished"));
                 Assert.Equal("DisplayRulesState", play.State);
                 Assert.Contains("  text levelText: 2", play.Screen);
@@ -286,29 +340,30 @@ namespace Tests
         }
 
         [Fact]
-        public void RemoteSettings_AChangedValueChangesPlayAndAStoppedServerKeepsTheDefaults()
+        public void RemoteSettings_ServedTextsAreScheduledAndAMissingOneKeepsItsEmptyDefault()
         {
-            using (var play = new Play(Progress(0), "{\"rewardedad.minfailures\": 0}"))
-            {
-                play.PlayLevel(1);
-                MissUntilOutOfArrows(play);
-                Assert.Contains("  button skipButton [Skip]", play.Screen);
-            }
-            using (var play = new Play(withServer: false))
+            using (var play = new Play(settings: "{\"localnotification.retention.1day\": \"Come back and aim\"}", missing: "localnotification.retention.3day"))
             {
                 play.Do("wait 9");
-                Assert.Equal(2, Manager.Get<ModelManager>().GetFailuresCountToSeeRewardedAd());
-                Assert.DoesNotContain("[notification]", play.Printed);
+                Assert.Contains("[notification] " + DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") + " Come back and aim", play.Printed);
+                Assert.Contains("A week without a shot?", play.Printed);
+                Assert.DoesNotContain("The targets are back", play.Printed);
             }
         }
 
         [Fact]
         public void Ads_TheTitleAsksForAnInterstitialOnlyWhenTheSettingsAllowIt()
         {
-            using (var play = new Play(settings: "{\"ad.title.probability\": 1}"))
+            using (var play = new Play(settings: "{\"ad.title.probability\": 1, \"ad.success.probability\": 1}"))
             {
-                play.Do("wait 9");
+                play.PlayLevel(1);
                 Assert.Contains(play.host.NewLog("Heyzap"), l => l.Contains("interstitial title: failed"));
+
+                ShootAllTargets(play);
+                Assert.Equal("SuccessState", play.State);
+                Assert.DoesNotContain(play.host.NewLog("Heyzap"), l => l.Contains("interstitial success"));
+                play.Do("wait 0.3");
+                Assert.Contains(play.host.NewLog("Heyzap"), l => l.Contains("interstitial success: failed"));
             }
             using (var play = new Play())
             {
@@ -329,9 +384,8 @@ namespace Tests
                 Assert.Contains("open-tutorial", play.Sounds());
 
                 play.Shoot();
-                play.Shoot("0 -300");
-                var sounds = play.Sounds();
-                Assert.True(sounds.IndexOf("HIT_WOOD positioned") < sounds.IndexOf("HIT_DIRT positioned"));
+                play.Shoot();
+                Assert.Equal(new[] { "HIT_DIRT positioned", "HIT_WOOD positioned" }, play.Sounds().Where(s => s.StartsWith("HIT_")));
                 for (int shot = 3; shot <= 6; shot++)
                 {
                     Assert.DoesNotContain("crossbow-reload", play.Sounds());

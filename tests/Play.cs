@@ -25,12 +25,16 @@ namespace Tests
         private readonly string settingsPath = Path.GetTempFileName();
         private readonly TextWriter console = Console.Out;
 
-        public Play(Dictionary<string, int> prefs = null, string settings = null, bool withServer = true, bool developer = false)
+        public Play(Dictionary<string, int> prefs = null, string settings = null, bool withServer = true, bool developer = false, string missing = null)
         {
             var json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"))).AsObject();
             foreach (var pair in settings == null ? new JsonObject() : JsonNode.Parse(settings).AsObject())
             {
                 json[pair.Key] = pair.Value == null ? null : JsonNode.Parse(pair.Value.ToJsonString());
+            }
+            if (missing != null)
+            {
+                json.Remove(missing);
             }
             File.WriteAllText(settingsPath, json.ToJsonString());
 

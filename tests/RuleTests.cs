@@ -223,9 +223,11 @@ namespace Tests
                 machine.PushState<TutorialState>();
                 Assert.True(machine.IsCurrentStateA<TutorialState>());
                 Assert.Single(play.Screen, l => l.Contains("tutorialText"));
+                Assert.Null(GameObject.Find("TitleScreen(Clone)"));
 
                 machine.PopState();
                 Assert.True(machine.IsCurrentStateA<TitleState>());
+                Assert.NotNull(GameObject.Find("TitleScreen(Clone)"));
                 Assert.Contains("  button startButton [Start]", play.Screen);
 
                 machine.PushState<TutorialState>();
@@ -240,12 +242,15 @@ namespace Tests
         [Fact]
         public void Settings_AreReadByTypeAndKeepTheirDefaultsWhenMissingOrUnreadable()
         {
-            const string settings = "{\"rewardedad.minfailures\": \"3\", \"rateusreminder.firstlevel\": null, \"rateusreminder.nextleveldivider\": 2, \"ad.title.probability\": 1}";
-            using (var play = new Play(settings: settings))
+            const string settings = "{\"rateusreminder.firstlevel\": null, \"rateusreminder.nextleveldivider\": 2, \"ad.title.probability\": 1}";
+            using (var play = new Play(settings: settings, missing: "rewardedad.minfailures"))
             {
                 play.Do("wait 1");
                 var model = Manager.Get<ModelManager>();
                 Assert.Equal(2, model.GetFailuresCountToSeeRewardedAd());
+                Assert.Contains(Engine.Log, l => l.Contains("rateusreminder.firstlevel is unreadable"));
+                Assert.DoesNotContain(Engine.Log, l => l.Contains("rewardedad.minfailures"));
+                Assert.False(model.HasToShowRateReminderForLevel(2));
                 Assert.True(model.HasToShowRateReminderForLevel(4));
                 Assert.True(model.HasToShowRateReminderForLevel(6));
                 Assert.True(model.HasToShowAdForState(Object.FindObjectOfType<TitleState>()));
@@ -255,22 +260,25 @@ namespace Tests
         [Fact]
         public void AdConditions_NeedMoreSessionsEnoughLevelsTheDividerAndTheProbability()
         {
-            const string settings = "{\"ad.success.minsessions\": 1, \"ad.success.minlevels\": 1, \"ad.success.levelsdivider\": 2, \"ad.success.probability\": 1, \"ad.failure.probability\": 0}";
+            const string settings = "{\"ad.success.minsessions\": 1, \"ad.success.probability\": 1, \"ad.failure.minlevels\": 1, \"ad.failure.levelsdivider\": 2, \"ad.failure.probability\": 1}";
             using (var play = new Play(settings: settings))
             {
                 play.Do("wait 1");
                 var model = Manager.Get<ModelManager>();
                 var levels = Manager.Get<LevelsManager>();
                 var success = Object.FindObjectOfType<SuccessState>();
+                var failure = Object.FindObjectOfType<FailureState>();
                 Assert.False(model.HasToShowAdForState(success));
+                Assert.False(model.HasToShowAdForState(failure));
                 PlayerSession.IncrementSessionNo();
-                Assert.False(model.HasToShowAdForState(success));
+                Assert.True(model.HasToShowAdForState(success));
+
                 levels.FinishedLevel(levels.GetConfigWithNo(1), new Stats());
                 levels.lastPlayedLevelNo = 1;
-                Assert.False(model.HasToShowAdForState(success));
+                Assert.False(model.HasToShowAdForState(failure));
                 levels.lastPlayedLevelNo = 2;
-                Assert.True(model.HasToShowAdForState(success));
-                Assert.False(model.HasToShowAdForState(Object.FindObjectOfType<FailureState>()));
+                Assert.True(model.HasToShowAdForState(failure));
+                Assert.False(model.HasToShowAdForState(Object.FindObjectOfType<PauseState>()));
                 Assert.False(model.HasToShowAdForState(Object.FindObjectOfType<LoadingState>()));
             }
         }
