@@ -41,14 +41,12 @@ namespace Example
         public GameHost(TextWriter output)
         {
             this.output = output;
-            StateMachineManager.StateStarted += OnStateStarted;
-            StateMachineManager.StateResumed += OnStateResumed;
+            Application.logMessageReceived += OnLogMessage;
         }
 
         public void Dispose()
         {
-            StateMachineManager.StateStarted -= OnStateStarted;
-            StateMachineManager.StateResumed -= OnStateResumed;
+            Application.logMessageReceived -= OnLogMessage;
         }
 
         /// <summary>A fresh engine holding the persistent root (managers, states, canvas, player).</summary>
@@ -399,14 +397,19 @@ namespace Example
             return text != null ? text.text : string.Empty;
         }
 
-        private void OnStateStarted(Common.Managers.States.State state)
+        /// <summary>Prints the state changes the state machine logs.</summary>
+        private void OnLogMessage(string condition, string stackTrace, LogType type)
         {
-            output.WriteLine("[state] " + state.GetType().Name);
-        }
-
-        private void OnStateResumed(Common.Managers.States.State state)
-        {
-            output.WriteLine("[state] " + state.GetType().Name + " (resumed)");
+            const string started = "State started: ";
+            const string resumed = "State resumed: ";
+            if (condition.StartsWith(started, StringComparison.Ordinal))
+            {
+                output.WriteLine("[state] " + condition.Substring(started.Length));
+            }
+            else if (condition.StartsWith(resumed, StringComparison.Ordinal))
+            {
+                output.WriteLine("[state] " + condition.Substring(resumed.Length) + " (resumed)");
+            }
         }
 
         private static bool TryNumber(string s, out float value)

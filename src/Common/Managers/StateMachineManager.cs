@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Common.Managers.States;
 using UnityEngine;
@@ -8,9 +7,6 @@ namespace Common.Managers
 {
     public class StateMachineManager : Manager
     {
-        public static event Action<State> StateStarted;
-        public static event Action<State> StateResumed;
-
         private readonly List<State> states = new List<State>();
 
         public State currentState
@@ -66,10 +62,6 @@ namespace Common.Managers
                 State resumed = currentState;
                 Debug.Log("State resumed: " + resumed.GetType().Name);
                 resumed.UnfreezeState();
-                if (StateResumed != null)
-                {
-                    StateResumed(resumed);
-                }
             }
         }
 
@@ -99,10 +91,6 @@ namespace Common.Managers
         {
             states.Add(state);
             Debug.Log("State started: " + state.GetType().Name);
-            if (StateStarted != null)
-            {
-                StateStarted(state);
-            }
             state.StartState(parameter);
         }
 
