@@ -26,8 +26,6 @@ namespace UnityEngine
     {
         [SerializeField] private List<Keyframe> m_Keys = new List<Keyframe>();
 
-        public AnimationCurve() { }
-
         public AnimationCurve(params Keyframe[] keys) { m_Keys.AddRange(keys); }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
