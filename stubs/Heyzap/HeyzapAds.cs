@@ -67,7 +67,6 @@ namespace Heyzap
         public string Tag
         {
             get { return tag; }
-            set { tag = value ?? HZShowOptions.DEFAULT_TAG; }
         }
     }
 }

@@ -126,7 +126,6 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
-            get => m_Controller;
             set
             {
                 m_Controller = value;

@@ -7,12 +7,11 @@ namespace UnityEngine
     // One sound the engine would have played.
     public class AudioPlayEntry
     {
-        public float time;
         public string clip;
         // Null for a 2D sound.
         public Vector3? position;
         public string group;
-        // Nothing of it was heard: muted source or group, or listener at zero.
+        // Nothing of it was heard: its mixer group was muted.
         public bool muted;
     }
 
@@ -89,7 +88,6 @@ namespace UnityEngine
         {
             Audio.Clear();
             EventSystem.current = null;
-            AudioListener.volume = 1f;
             Social.ResetState();
             Heyzap.HeyzapAds.ResetState();
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AudioSource and AudioListener (plays are timed and recorded in Engine.Audio; nothing is heard).
+// Stand-in for Unity's UnityEngine.AudioSource and AudioListener (plays are recorded in Engine.Audio and last their clip's length; nothing is heard).
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -15,7 +15,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         // 0 is 2D, 1 is fully 3D.
         public float spatialBlend { get; set; }
@@ -38,11 +37,10 @@ namespace UnityEngine
             startTime = Time.unscaledTime;
             Engine.Audio.Add(new AudioPlayEntry
             {
-                time = Time.time,
                 clip = clip != null ? clip.name : "(none)",
                 position = spatialBlend > 0f ? transform.position : (Vector3?)null,
                 group = outputAudioMixerGroup != null ? outputAudioMixerGroup.name : null,
-                muted = mute || AudioListener.volume <= 0f || AudioMixerGroup.IsMuted(outputAudioMixerGroup)
+                muted = AudioMixerGroup.IsMuted(outputAudioMixerGroup)
             });
         }
 
@@ -59,7 +57,5 @@ namespace UnityEngine
 
     public class AudioListener : AudioBehaviour
     {
-        // Master volume, 0 to 1; 0 mutes every sound.
-        public static float volume { get; set; } = 1f;
     }
 }
