@@ -40,7 +40,7 @@ namespace UnityEngine
 
         private static PointerEventData NewPointerData()
         {
-            return new PointerEventData(EventSystem.current) { position = (Vector2)Input.mousePosition };
+            return new PointerEventData();
         }
 
         private static bool Receives(Component component)
@@ -87,7 +87,6 @@ namespace UnityEngine
         static partial void ResetUi()
         {
             Audio.Clear();
-            EventSystem.current = null;
             Social.ResetState();
             Heyzap.HeyzapAds.ResetState();
         }

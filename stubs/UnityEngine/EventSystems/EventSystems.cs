@@ -28,17 +28,7 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get; set; }
-    }
-
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem)
-        {
-        }
-
-        public Vector2 position { get; set; }
     }
 }
