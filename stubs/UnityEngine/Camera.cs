@@ -38,12 +38,12 @@ namespace UnityEngine
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
 
-        // A ray from the near plane (0.3) through the screen position.
+        // A ray through the screen position; only its direction is known.
         public Ray ScreenPointToRay(Vector3 position)
         {
             float x = position.x / Screen.width * 2f - 1f, y = position.y / Screen.height * 2f - 1f;
             Vector3 d = new Vector3(x * tanHalfFov * aspect, y * tanHalfFov, 1f);
-            return new Ray(transform.position + transform.rotation * (d * 0.3f), transform.rotation * d);
+            return new Ray(transform.rotation * d);
         }
     }
 }

@@ -3,13 +3,11 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        public Ray(Vector3 origin, Vector3 direction)
+        internal Ray(Vector3 direction)
         {
-            this.origin = origin;
             this.direction = direction.normalized;
         }
 
-        public Vector3 origin { get; }
         public Vector3 direction { get; }
     }
 
