@@ -31,12 +31,10 @@ namespace UnityEngine
             var ok = VerifyUser();
             if (ok)
             {
-                Achievement achievement;
-                if (!s_Achievements.TryGetValue(achievementID, out achievement))
+                if (!s_Achievements.ContainsKey(achievementID))
                 {
-                    s_Achievements[achievementID] = achievement = new Achievement { id = achievementID };
+                    s_Achievements[achievementID] = new Achievement { id = achievementID };
                 }
-                achievement.percentCompleted = Math.Max(achievement.percentCompleted, progress);
             }
             callback(ok);
         }

@@ -17,12 +17,10 @@ namespace UnityEngine.SocialPlatforms
     public struct Range
     {
         public int from;
-        public int count;
 
         public Range(int fromValue, int valueCount)
         {
             from = fromValue;
-            count = valueCount;
         }
     }
 
@@ -75,7 +73,6 @@ namespace UnityEngine.SocialPlatforms.Impl
     public class Achievement : IAchievement
     {
         public string id { get; set; }
-        public double percentCompleted { get; set; }
     }
 
     public class Leaderboard : ILeaderboard
