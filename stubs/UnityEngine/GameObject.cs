@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
         DontRequireReceiver = 1
     }
 
@@ -99,19 +98,15 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            bool received = false;
             if (!destroyed && activeInHierarchy)
             {
                 foreach (Component c in components.ToArray())
                 {
                     MethodInfo method = c.destroyed || !(c is MonoBehaviour) ? null : Engine.FindMessage(c.GetType(), methodName, value?.GetType());
                     if (method == null) continue;
-                    received = true;
                     Engine.Call(c, method, method.GetParameters().Length == 1 ? new[] { value } : null);
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 }
