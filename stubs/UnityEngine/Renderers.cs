@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's renderers and their assets: UnityEngine.Renderer, MeshRenderer, LineRenderer, Material, Shader, Bounds (values only, nothing drawn).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Shader : Object
@@ -10,8 +8,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
         public Shader shader { get; }
 
         public Material(Shader shader)
@@ -24,10 +20,9 @@ namespace UnityEngine
         {
             shader = source.shader;
             name = source.name;
-            foreach (var pair in source.floats) floats[pair.Key] = pair.Value;
         }
 
-        public void SetFloat(string name, float value) { floats[name] = value; }
+        public void SetFloat(string name, float value) { }
     }
 
     // An axis-aligned box.
@@ -111,11 +106,9 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        [SerializeField] private Vector3[] m_Positions = new Vector3[0];
-
         public bool useWorldSpace = true;
 
-        public void SetVertexCount(int count) { System.Array.Resize(ref m_Positions, count); }
-        public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
+        public void SetVertexCount(int count) { }
+        public void SetPosition(int index, Vector3 position) { }
     }
 }
