@@ -143,7 +143,7 @@ namespace Tests
                 var slide = NewMovement<EaseBetweenPointsEnemyMovement>();
                 slide.paths = new List<Path> { NewPath(new Vector3(5, 0, 12), new Vector3(0, 0, 12)) };
                 slide.speed = 1f;
-                slide.easeType = EaseType.InOutQuad;
+                slide.easeType = EaseType.InOutSine;
                 var once = NewMovement<ShowEaseHideEnemyMovement>();
                 once.paths = new List<Path> { NewPath(new Vector3(0, 0, 14), new Vector3(1, 0, 14)) };
                 var walk = NewMovement<NavMeshEnemyMovement>();

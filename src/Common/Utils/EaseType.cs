@@ -4,7 +4,6 @@ namespace Common.Utils
     {
         Linear,
         OutQuad,
-        InOutQuad,
         InOutSine,
         OutBack
     }

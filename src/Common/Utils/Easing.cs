@@ -28,8 +28,6 @@ namespace Common.Utils
             {
                 case EaseType.OutQuad:
                     return 1f - (1f - t) * (1f - t);
-                case EaseType.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 case EaseType.InOutSine:
                     return (1f - Mathf.Cos(t * Mathf.PI)) / 2f;
                 case EaseType.OutBack:
