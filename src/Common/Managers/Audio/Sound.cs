@@ -9,7 +9,6 @@ namespace Common.Managers.Audio
     public class Sound
     {
         public AudioClip clip;
-        public float volume = 1;
         public AudioMixerGroup mixerGroup;
 
         public void Play(Transform at = null)
@@ -28,7 +27,6 @@ namespace Common.Managers.Audio
             AudioSource source = soundGameObject.AddComponent<AudioSource>();
             source.playOnAwake = false;
             source.clip = clip;
-            source.volume = volume;
             source.outputAudioMixerGroup = mixerGroup;
             source.spatialBlend = at != null ? 1 : 0;
             source.Play();
