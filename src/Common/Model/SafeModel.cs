@@ -53,8 +53,6 @@ namespace Common.Model
         private readonly string homeURL;
         private readonly ModelDescription description;
 
-        public Mode mode { get; private set; }
-
         public Settings settings { get; private set; }
 
         public SafeModel(string gameName, string homeURL, ModelDescription description, Mode mode)
@@ -62,7 +60,6 @@ namespace Common.Model
             this.gameName = gameName;
             this.homeURL = homeURL;
             this.description = description;
-            this.mode = mode;
             this.settings = new Settings(description.defaults);
         }
 
