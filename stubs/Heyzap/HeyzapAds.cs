@@ -1,5 +1,6 @@
 // Stand-in for the Heyzap ads SDK's Heyzap.HeyzapAds and show options (start, test suite; no ad fills).
-// SetTestFill is the stand-in's only addition, for tests: it makes every ad fill.
+// The stand-in's only additions are SetTestFill, for tests: it makes every ad fill, and HZFullscreenAd<T> in HZAds.cs,
+// the base the interstitial and rewarded ads share.
 using System;
 
 namespace Heyzap
