@@ -17,6 +17,13 @@ namespace Tests
     /// <summary>One test a job of the game, each played through the example's world and loop.</summary>
     public class JobTests
     {
+        private const string NotificationsCancelled = "[notification] earlier notifications cancelled";
+
+        private static List<string> NotificationLines(Play play)
+        {
+            return play.Printed.Split(Environment.NewLine).Where(l => l.StartsWith("[notification]")).ToList();
+        }
+
         private static Dictionary<string, int> Progress(int levelsFinished, int failures = 0)
         {
             return new Dictionary<string, int> { { "levelsFinished", levelsFinished }, { "failures-for-current-level", failures } };
@@ -50,7 +57,9 @@ namespace Tests
 
                 play.Do("wait 1.5");
                 Assert.Equal("TitleState", play.State);
-                Assert.Equal(4, play.Printed.Split("[notification]").Length - 1);
+                List<string> notifications = NotificationLines(play);
+                Assert.Equal(NotificationsCancelled, notifications.First());
+                Assert.Equal(4, notifications.Count(l => l != NotificationsCancelled));
             }
         }
 
@@ -298,7 +307,7 @@ namespace Tests
             {
                 play.Do("wait 9");
                 Assert.Equal(2, Manager.Get<ModelManager>().GetFailuresCountToSeeRewardedAd());
-                Assert.DoesNotContain("[notification]", play.Printed);
+                Assert.Equal(NotificationsCancelled, Assert.Single(NotificationLines(play)));
             }
         }
 

@@ -15,6 +15,7 @@ namespace Common.Managers
 
         public void InformTextsReady()
         {
+            NotificationServices.CancelAllLocalNotifications();
             foreach (KeyValuePair<int, string> text in texts)
             {
                 if (string.IsNullOrEmpty(text.Value))

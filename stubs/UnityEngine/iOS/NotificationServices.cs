@@ -16,5 +16,10 @@ namespace UnityEngine.iOS
         {
             Console.WriteLine("[notification] " + notification.fireDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " " + notification.alertBody);
         }
+
+        public static void CancelAllLocalNotifications()
+        {
+            Console.WriteLine("[notification] earlier notifications cancelled");
+        }
     }
 }
