@@ -50,7 +50,9 @@ namespace Tests
 
                 play.Do("wait 1.5");
                 Assert.Equal("TitleState", play.State);
-                Assert.Equal(4, play.Printed.Split("[notification]").Length - 1);
+                var notifications = play.Printed.Split(Environment.NewLine).Where(l => l.StartsWith("[notification]")).ToList();
+                Assert.Equal("[notification] earlier notifications cancelled", notifications[0]);
+                Assert.Equal(5, notifications.Count);
             }
             using (var play = new Play())
             {

@@ -7,12 +7,11 @@ namespace UnityEngine
     // One sound the engine would have played.
     public class AudioPlayEntry
     {
-        public float time;
         public string clip;
         // Null for a 2D sound.
         public Vector3? position;
         public string group;
-        // Nothing of it was heard: muted source or group, or listener at zero.
+        // Nothing of it was heard: its mixer group was muted.
         public bool muted;
     }
 
@@ -41,7 +40,7 @@ namespace UnityEngine
 
         private static PointerEventData NewPointerData()
         {
-            return new PointerEventData(EventSystem.current) { position = (Vector2)Input.mousePosition };
+            return new PointerEventData();
         }
 
         private static bool Receives(Component component)
@@ -88,8 +87,6 @@ namespace UnityEngine
         static partial void ResetUi()
         {
             Audio.Clear();
-            EventSystem.current = null;
-            AudioListener.volume = 1f;
             Social.ResetState();
             Heyzap.HeyzapAds.ResetState();
         }
