@@ -16,8 +16,6 @@ namespace UnityEngine
         public static bool operator ==(Object x, Object y) => IsNull(x) || IsNull(y) ? IsNull(x) && IsNull(y) : ReferenceEquals(x, y);
         public static bool operator !=(Object x, Object y) => !(x == y);
 
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
-        public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static void Destroy(Object obj, float t = 0f)
