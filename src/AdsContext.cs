@@ -54,7 +54,7 @@ namespace Gameplay {
         {
             // The name is the enum member lowercased, so renaming a member changes its placement
             // name. UNDEFINED gives "undefined".
-            return contextType.ToString().ToLower();
+            return contextType.ToString().ToLowerInvariant();
         }
 
         public static string StateToStringId(State state)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using Common.Managers;
 using Gameplay;
@@ -177,6 +178,9 @@ namespace Tests
                 Assert.Contains("  text killsText: 1 / 3", play.Screen);
                 Assert.Contains("  hit camera", play.Screen);
                 Assert.Contains("HIT_WOOD positioned", play.Sounds());
+
+                play.Shoot(null, 1f);
+                Assert.Contains(play.Screen, l => l.Contains("(dead)"));
             }
         }
 
@@ -335,6 +339,12 @@ namespace Tests
                 play.Do("click returnButton");
                 Assert.Equal("FailureState", play.State);
                 play.Do("click skipButton", "click okButton", "wait 1");
+                Assert.Equal("PreRewardedAdState", play.State);
+                Assert.Equal(0, PlayerPrefs.GetInt("levelsFinished"));
+                Assert.DoesNotContain(play.Screen, l => l.Contains("waitingText"));
+
+                Heyzap.HeyzapAds.SetTestFill(true);
+                play.Do("click okButton", "wait 1");
                 Assert.Equal(1, PlayerPrefs.GetInt("levelsFinished"));
                 Assert.Equal("DisplayRulesState", play.State);
                 Assert.Contains("  text levelText: 2", play.Screen);
@@ -356,16 +366,25 @@ namespace Tests
         [Fact]
         public void Ads_TheTitleAsksForAnInterstitialOnlyWhenTheSettingsAllowIt()
         {
-            using (var play = new Play(settings: "{\"ad.title.probability\": 1, \"ad.success.probability\": 1}"))
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
+            try
             {
-                play.PlayLevel(1);
-                Assert.Contains(play.host.NewLog("Heyzap"), l => l.Contains("interstitial title: failed"));
+                using (var play = new Play(settings: "{\"ad.title.probability\": 1, \"ad.success.probability\": 1}"))
+                {
+                    play.PlayLevel(1);
+                    Assert.Contains(play.host.NewLog("Heyzap"), l => l.Contains("interstitial title: failed"));
 
-                ShootAllTargets(play);
-                Assert.Equal("SuccessState", play.State);
-                Assert.DoesNotContain(play.host.NewLog("Heyzap"), l => l.Contains("interstitial success"));
-                play.Do("wait 0.3");
-                Assert.Contains(play.host.NewLog("Heyzap"), l => l.Contains("interstitial success: failed"));
+                    ShootAllTargets(play);
+                    Assert.Equal("SuccessState", play.State);
+                    Assert.DoesNotContain(play.host.NewLog("Heyzap"), l => l.Contains("interstitial success"));
+                    play.Do("wait 0.3");
+                    Assert.Contains(play.host.NewLog("Heyzap"), l => l.Contains("interstitial success: failed"));
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
             using (var play = new Play())
             {

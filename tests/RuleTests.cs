@@ -150,16 +150,19 @@ namespace Tests
                 walk.paths = new List<Path> { NewPath(new Vector3(-4, 0, 16), new Vector3(-2, 0, 16)) };
                 walk.speed = 2f;
                 walk.disposeOnArrive = true;
+                var arrive = NewMovement<NavMeshEnemyMovement>();
+                arrive.disposeOnArrive = true;
                 var mixed = NewMovement<AccumulatedEnemyMovement>();
                 mixed.accumulatedMovements = new List<EnemyMovement> { still, popUp };
 
-                var targets = new[] { "still", "popUp", "slide", "once", "walk", "mixedStill", "mixedPopUp" }.ToDictionary(n => n, n => NewTarget());
+                var targets = new[] { "still", "popUp", "slide", "once", "walk", "arrive", "mixedStill", "mixedPopUp" }.ToDictionary(n => n, n => NewTarget());
                 targets["still"].AssignAndInitializeMovement(still);
                 targets["popUp"].AssignAndInitializeMovement(popUp);
                 targets["slide"].transform.position = Local(new Vector3(5, 0, 12));
                 targets["slide"].AssignAndInitializeMovement(slide);
                 targets["once"].AssignAndInitializeMovement(once);
                 targets["walk"].AssignAndInitializeMovement(walk);
+                targets["arrive"].AssignAndInitializeMovement(arrive);
                 targets["mixedStill"].AssignAndInitializeMovement(mixed);
                 targets["mixedPopUp"].AssignAndInitializeMovement(mixed);
                 rules.stats.remainingTargets = 100;
@@ -175,8 +178,8 @@ namespace Tests
                 Assert.True(targets["still"] != null && targets["mixedStill"] != null);
                 Assert.True(targets["popUp"] == null && targets["mixedPopUp"] == null);
                 Assert.True(targets["once"] == null);
-                Assert.True(targets["walk"] == null);
-                Assert.Equal(96, rules.stats.remainingTargets);
+                Assert.True(targets["walk"] == null && targets["arrive"] == null);
+                Assert.Equal(95, rules.stats.remainingTargets);
             }
         }
 
@@ -190,8 +193,14 @@ namespace Tests
                 Assert.Equal(3, rules.stats.remainingTargets);
                 Assert.Equal(3, Object.FindObjectsOfType<Enemy>().Length);
 
+                var spawner = Manager.Get<EnemiesSpawnersManager>();
                 var level = Manager.Get<LevelsManager>().GetConfigWithNo(2);
-                Manager.Get<EnemiesSpawnersManager>().AddSpawnConfiguration(level.enemies[0]);
+                spawner.AddSpawnConfiguration(new EnemiesSpawnConfiguration { enemyConfiguration = Manager.Get<LevelsManager>().GetConfigWithNo(1).enemies[0].enemyConfiguration, spawningCurve = level.enemies[0].spawningCurve, spawnOnStart = 1 });
+                play.Do("wait 3");
+                Assert.Equal(4, rules.stats.remainingTargets);
+                Assert.Equal(4, Object.FindObjectsOfType<Enemy>().Length);
+
+                spawner.AddSpawnConfiguration(level.enemies[0]);
                 Assert.Equal(9999, rules.stats.remainingTargets);
             }
         }

@@ -6,8 +6,8 @@ using Gameplay.Rules;
 namespace Gameplay.Enemies
 {
     /// <summary>
-    /// Spawns spawnOnStart enemies per configuration at once, then keeps spawning at the rate given
-    /// by its curve.
+    /// Spawns spawnOnStart enemies per configuration at once, then, when it has a spawning curve,
+    /// keeps spawning at the rate given by that curve.
     /// </summary>
     public class EnemiesSpawnersManager : Manager
     {
@@ -71,6 +71,10 @@ namespace Gameplay.Enemies
         {
             foreach (SpawningInfo info in spawningInfos)
             {
+                if (!info.configuration.hasSpawningCurve)
+                {
+                    continue;
+                }
                 // The curve value is read as spawns per second at the time since the configuration
                 // was added. Value 0.5 gives one spawn every 2 s. Zero or less is clamped to
                 // Epsilon, so no spawns follow.

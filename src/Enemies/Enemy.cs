@@ -52,7 +52,7 @@ namespace Gameplay.Enemies
             var renderers = gameObject.GetComponentsInChildren<Renderer>();
             foreach (var renderer in renderers)
             {
-                var radius = renderer.transform.TransformVector(renderer.bounds.max).magnitude;
+                var radius = (renderer.bounds.max - renderer.transform.position).magnitude;
                 // Starts from the previous value, so the radius is at least 1 and never shrinks
                 // across re-enables.
                 boundingSphereRadius = Mathf.Max(boundingSphereRadius, radius);
@@ -68,6 +68,10 @@ namespace Gameplay.Enemies
 
         public void GotHit(Vector3 hitPoint, Vector3 hitDir)
         {
+            if (isDead)
+            {
+                return;
+            }
             hp--;
 
             OnHit();

@@ -63,15 +63,11 @@ namespace Gameplay.States
             var levelNo = startParameter.levelNo;
             var context = "level-" + levelNo;
 
-            // The rewarded ad's result is discarded; the level is skipped and the next one loaded
-            // straight away, whether or not the video is finished.
+            // The level is skipped only once the video is watched till its end.
+            ShowOverlayAndStartWaiting();
             Common.Managers.Manager
                           .Get<Common.Managers.HeyzapManagerV2>().ShowRewardedAd(context,
-                               (result) => { });
-
-            Common.Managers.Manager.Get<Common.Managers.StatsManager>().RewardedAdShown();
-            Common.Managers.Manager.Get<LevelsManager>().SkipLevel(levelNo);
-            GoToLastLevel();
+                               (result) => RewardedAdCallback(result == Common.Managers.HeyzapManagerV2.RewardedAdCallbackType.VIDEO_WATCHED_TILL_END));
         }
 
         private void ShowOverlayAndStartWaiting()

@@ -25,13 +25,13 @@ namespace Gameplay.Enemies.Movements
             }
             var info = new NavInfo();
             info.path = GetNextPath();
-            // Needs at least two points, as indices 0 and 1 are read; a one-point path, such as
-            // the default, throws here.
+            // A one-point path, such as the default, targets its only point, so the enemy has
+            // arrived at once.
             enemy.transform.position = info.path.points[0];
             info.agent = enemy.gameObject.AddComponent<NavMeshAgent>();
             info.agent.speed = speed;
-            info.targetPointIndex = 1;            
-            info.agent.SetDestination(info.path.points[1]);
+            info.targetPointIndex = Mathf.Min(1, info.path.points.Count - 1);
+            info.agent.SetDestination(info.path.points[info.targetPointIndex]);
             enemyInfos[enemy] = info;
         }
 
