@@ -5,9 +5,6 @@ using UnityEngine;
 
 namespace Gameplay.States
 {
-    // -------------------------------------------------------------------------------------------------
-    // LoadingStateConnector
-    // -------------------------------------------------------------------------------------------------
     public class LoadingStateConnector : UIConnector
     {
     }

@@ -9,17 +9,11 @@ using UnityEngine.UI;
 
 namespace Gameplay.States
 {
-    // -------------------------------------------------------------------------------------------------
-    // PauseStateStartParameter
-    // -------------------------------------------------------------------------------------------------
     public class PauseStateStartParameter : StartParameter
     {
         public LevelConfig levelConfig;
     }
 
-    // -------------------------------------------------------------------------------------------------
-    // PauseStateConnector
-    // -------------------------------------------------------------------------------------------------
     public class PauseStateConnector : UIConnector
     {
         public delegate void OnQuitButtonClicked();

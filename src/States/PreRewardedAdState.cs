@@ -8,17 +8,11 @@ using UnityEngine.SocialPlatforms;
 
 namespace Gameplay.States
 {
-    // -------------------------------------------------------------------------------------------------
-    // PreRewardedAdStateStartParameter
-    // -------------------------------------------------------------------------------------------------
     public class PreRewardedAdStateStartParameter : StartParameter
     {
         public int levelNo;
     }
 
-    // -------------------------------------------------------------------------------------------------
-    // PreRewardedAdState
-    // -------------------------------------------------------------------------------------------------
     public class PreRewardedAdState : UIConnectedState<PreRewardedAdStateConnector>
     {
         /// <summary>
