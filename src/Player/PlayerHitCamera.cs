@@ -58,7 +58,7 @@ namespace Gameplay.Player
             // The label faces away from the main camera so its text reads correctly from the
             // player's view.
             Quaternion rotation = Quaternion.LookRotation(position - Camera.main.transform.position);
-            GameObject pointsGo = Instantiate(pointsPrefab, position, rotation) as GameObject;
+            GameObject pointsGo = Instantiate(pointsPrefab, position, rotation);
             pointsGo.GetComponentInChildren<Text>().text = points.ToString();
         }
 
@@ -69,7 +69,7 @@ namespace Gameplay.Player
                 // A mouse press or the configured maximum duration closes the close-up, whichever
                 // comes first.
                 if (Input.GetMouseButton(0)
-                    || Time.time > runHitCameraStartTime + MonoBehaviourSingleton<GlobalConfig>.@get.runHitCameraMaxDuration)
+                    || Time.time > runHitCameraStartTime + MonoBehaviourSingleton<GlobalConfig>.get.runHitCameraMaxDuration)
                 {
                     HideHitCamera();
                 }

@@ -57,7 +57,7 @@ namespace Gameplay.States
 			loadedLocationIcons.Clear();
 			LevelsManager levelsManager = Manager.Get<LevelsManager>();
 			foreach(LevelConfig config in levelConfig) {
-				GameObject levelGO = GameObject.Instantiate(levelPrefab) as GameObject;
+				GameObject levelGO = GameObject.Instantiate(levelPrefab);
 				FillLevelObject(levelsManager, levelGO, config);
 				// Passing false keeps the prefab's local layout values instead of preserving its
 				// world position under the grid.

@@ -65,7 +65,7 @@ namespace Gameplay.States {
 				if(string.IsNullOrEmpty(rule.GetTutorialDescription())) {
 					continue;
 				}
-				GameObject ruleGO = Instantiate(rulePrefab) as GameObject;
+				GameObject ruleGO = Instantiate(rulePrefab);
 				ruleGO.transform.SetParent(rulesContainer, false);
 				Sprite sprite = GetSpriteFor(rule);
 				ruleGO.GetComponentInChildren<Image>().sprite = sprite;

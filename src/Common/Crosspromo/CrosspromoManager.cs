@@ -19,7 +19,7 @@ namespace Common.Crosspromo
             }
 
             HideIcon();
-            icon = Instantiate(iconPrefab, canvas.transform) as GameObject;
+            icon = Instantiate(iconPrefab, canvas.transform);
             RectTransform iconTransform = icon.GetComponent<RectTransform>();
             if (iconTransform != null)
             {

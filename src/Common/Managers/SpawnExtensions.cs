@@ -6,7 +6,7 @@ namespace Common.Managers
     {
         public static GameObject Spawn(this GameObject prefab, Vector3 position, Quaternion rotation)
         {
-            return Object.Instantiate(prefab, position, rotation) as GameObject;
+            return Object.Instantiate(prefab, position, rotation);
         }
     }
 }

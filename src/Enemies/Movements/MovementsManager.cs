@@ -58,7 +58,7 @@ namespace Gameplay.Enemies.Movements
         {
             // Parenting with worldPositionStays false keeps the prefab's local pose relative to
             // the player before Init converts points to world space.
-            var instance = (GameObject)GameObject.Instantiate(movementInPrefab.gameObject);
+            var instance = GameObject.Instantiate(movementInPrefab.gameObject);
             instance.transform.SetParent(playerTransform, false);
             var instanceMovement = instance.GetComponent<EnemyMovement>();
             instanceMovement.Init();

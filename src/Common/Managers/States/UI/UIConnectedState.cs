@@ -18,7 +18,7 @@ namespace Common.Managers.States.UI
 
             DestroyConnector();
             Canvas canvas = Manager.Get<CanvasManager>().canvas;
-            GameObject connectorGameObject = Instantiate(connectorPrefab.gameObject, canvas.transform) as GameObject;
+            GameObject connectorGameObject = Instantiate(connectorPrefab.gameObject, canvas.transform);
             connectorGameObject.SetActive(true);
             connector = connectorGameObject.GetComponent<T>();
         }
