@@ -160,8 +160,7 @@ namespace Gameplay
         private int GetToday()
         {
             DateTime beginOfTimeForMe = new DateTime(2015, 1, 1);
-            var today = DateTimeExtensions.GetDaysSince(beginOfTimeForMe);
-            return (int)today;
+            return DateTimeExtensions.GetDaysSince(beginOfTimeForMe);
         }
 
         public enum LevelState { BLOCKED, AVAIBLE, FINISHED }

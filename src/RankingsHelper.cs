@@ -6,13 +6,11 @@ namespace Gameplay {
 
         public static long TimeToScore(float time) {
             // Stores seconds as whole milliseconds, floored; e.g. 12.3456s becomes 12345.
-            var score = Mathf.FloorToInt(time * TIME_DIVIDER);
-            return score;
+            return Mathf.FloorToInt(time * TIME_DIVIDER);
         }
 
         public static float ScoreToTime(long score) {
-            var time = score / TIME_DIVIDER;
-            return time;
+            return score / TIME_DIVIDER;
         }
 
         public static string FormatTime(float time) {

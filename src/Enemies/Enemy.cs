@@ -106,12 +106,11 @@ namespace Gameplay.Enemies
         public int GetPointsForHitIn(Vector3 hitPoint)
         {
             var distance = Vector3.Distance(hitPoint, bestTargetTransform.position);
-            var distanceToBoundingSphere = distance;
 
             // Example: radius 2 and a hit 0.5 from the sweet spot give 0.75 before the curve; a
             // linear curve with 100 best points then scores 75. Hits outside the radius feed the
             // curve a negative value.
-            var percentile = 1 - distanceToBoundingSphere / boundingSphereRadius;
+            var percentile = 1 - distance / boundingSphereRadius;
             percentile = GlobalConfig.get.bestTargetPointsCurve.Evaluate(percentile);
 
             var earnedPoints = Mathf.CeilToInt(GlobalConfig.get.bestTargetPoints * percentile);

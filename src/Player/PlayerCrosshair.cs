@@ -50,8 +50,7 @@ namespace Gameplay.Player {
 
 			// For example, a fade-out starting at 0.6 with delay and duration 0.5 gives 0.3 after
 			// 0.75 s.
-			float a = Mathf.Lerp(lastTargetAlpha, targetAlpha, fadeValue);
-			currentAlpha = a;
+			currentAlpha = Mathf.Lerp(lastTargetAlpha, targetAlpha, fadeValue);
 
 			SetCrosshairAlpha(currentAlpha);
 		}

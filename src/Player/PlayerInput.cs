@@ -101,8 +101,6 @@ namespace Gameplay.Player {
 
 		bool IsCorrectTouchDown() {
 			if(Input.GetMouseButtonDown(0)) {
-				var center = analog.center;
-
 				if (analogStick.pressed)
 					return true;
 			}

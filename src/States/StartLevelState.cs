@@ -45,20 +45,17 @@ namespace Gameplay.States {
       connector.SetPlayerScore(GetPlayerScoreFromPrefs());
       socialManager.social.LoadPlayerScore(rankingId,
         score => {
-          var value = score.value;
-          connector.SetPlayerScore(value);
+          connector.SetPlayerScore(score.value);
         }
       );
       socialManager.social.LoadBestFriendScore(rankingId,
         score => {
-          var value = score.value;
-          connector.SetFriendScore(value);
+          connector.SetFriendScore(score.value);
         }
       );
       socialManager.social.LoadBestScore(rankingId,
         score => {
-          var value = score.value;
-          connector.SetBestScore(value);
+          connector.SetBestScore(score.value);
         }
       );
       var modelManager = Manager.Get<ModelManager>();
