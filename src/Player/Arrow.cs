@@ -25,7 +25,7 @@ namespace Gameplay.Player
         /// </summary>
         public delegate void OnHit(ShootingManager.ShootInput input, HitInfo hitInfo);
 
-        private const float EP = 2.7182817f;
+        private const float EP = (float)System.Math.E;
 
         public Transform transformToShake;
         private Rigidbody body;

@@ -73,7 +73,7 @@ namespace Gameplay.States {
     /// </summary>
     private long GetPlayerScoreFromPrefs() {
       var rankingId = RankingsIdentifiers.RankingIdForLevelNo(levelConfig.levelNo);
-      return (long)Mathf.Round(PlayerPrefs.GetFloat(rankingId, 0) * 1000);
+      return (long)Mathf.Round(PlayerPrefs.GetFloat(rankingId, 0) * RankingsHelper.TIME_DIVIDER);
     }
 
     private void OnRanking() {
