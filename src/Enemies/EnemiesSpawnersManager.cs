@@ -78,8 +78,8 @@ namespace Gameplay.Enemies
                 // The curve value is read as spawns per second at the time since the configuration
                 // was added. Value 0.5 gives one spawn every 2 s. Zero or less is clamped to
                 // Epsilon, so no spawns follow.
-                float timeDifference = info.configuration.spawningCurve.Evaluate(Time.time - info.startTime);
-                float interval = 1 / Mathf.Max(timeDifference, Mathf.Epsilon);
+                float spawnsPerSecond = info.configuration.spawningCurve.Evaluate(Time.time - info.startTime);
+                float interval = 1 / Mathf.Max(spawnsPerSecond, Mathf.Epsilon);
 
                 if (Time.time > info.lastSpawnTime + interval)
                 {

@@ -102,8 +102,8 @@ namespace Gameplay.Player {
 			// Projects the spawn point to the screen and casts a camera ray through it, so the
 			// arrow follows the line of sight through the spawn point, where the crosshair is
 			// drawn.
-			var arrowWorldPos = Camera.main.WorldToScreenPoint(playerWeapon.arrowSpawnTransform.position);
-			var direction = Camera.main.ScreenPointToRay(arrowWorldPos).direction;
+			var arrowScreenPos = Camera.main.WorldToScreenPoint(playerWeapon.arrowSpawnTransform.position);
+			var direction = Camera.main.ScreenPointToRay(arrowScreenPos).direction;
 
 			var shootInput = new ShootingManager.ShootInput {
 				position = playerWeapon.arrowSpawnTransform.position,

@@ -56,9 +56,9 @@ namespace Gameplay.Player {
 		}
 
 		void UpdateCrosshairPositionFromScope() {
-			var arrowWorldPos = (Vector2)Camera.main.WorldToViewportPoint(playerWeapon.arrowSpawnTransform.position);
+			var arrowViewportPos = (Vector2)Camera.main.WorldToViewportPoint(playerWeapon.arrowSpawnTransform.position);
 			
-			crosshairRect.anchorMin = crosshairRect.anchorMax = arrowWorldPos;
+			crosshairRect.anchorMin = crosshairRect.anchorMax = arrowViewportPos;
 		}
 		
 		void SetCrosshairAlpha(float alpha) {

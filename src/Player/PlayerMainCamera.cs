@@ -83,11 +83,11 @@ namespace Gameplay.Player {
 				rawZoomValue = 1f - rawZoomValue;
 			}
 			
-			float a = Easing.Ease(easeType, GlobalConfig.get.cameraFovZoom, GlobalConfig.get.cameraFovMain, rawZoomValue);
-			mainCamera.fieldOfView = a;
+			float fov = Easing.Ease(easeType, GlobalConfig.get.cameraFovZoom, GlobalConfig.get.cameraFovMain, rawZoomValue);
+			mainCamera.fieldOfView = fov;
 			
 			if(additionalCamera != null)
-				additionalCamera.fieldOfView = a;
+				additionalCamera.fieldOfView = fov;
 		}
 		
 		void AddFovModifierToCamera() {
@@ -96,10 +96,10 @@ namespace Gameplay.Player {
 			var maxValueRotX = (GlobalConfig.get.cameraFovMain - mainCamera.fieldOfView) / 2f;
 			// Yaw scales by 2.5 minus aspect; at 16:9, about 1.78, that factor is about 0.72.
 			var currRotationFactor = weapon.GetCurrentYRotationFactor() * (2.5f - mainCamera.aspect);
-			var rotationZFactor = weapon.GetCurrentXRotationFactor();
+			var rotationXFactor = weapon.GetCurrentXRotationFactor();
 
 			var mod = Quaternion.Euler(new Vector3(
-				maxValueRotX * rotationZFactor,
+				maxValueRotX * rotationXFactor,
 				fovDif * currRotationFactor,
 				0
 			));

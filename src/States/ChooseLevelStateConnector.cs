@@ -50,13 +50,13 @@ namespace Gameplay.States
 		/// Each call appends new instances to the grid without removing existing children, so
 		/// calling it twice duplicates the levels.
 		/// </summary>
-		public void FillWithLevels(List<LevelConfig> levelConfig)
+		public void FillWithLevels(List<LevelConfig> levelConfigs)
 		{
 			// Icons are cached per call, so a path shared by several levels loads only once per
 			// fill.
 			loadedLocationIcons.Clear();
 			LevelsManager levelsManager = Manager.Get<LevelsManager>();
-			foreach(LevelConfig config in levelConfig) {
+			foreach(LevelConfig config in levelConfigs) {
 				GameObject levelGO = GameObject.Instantiate(levelPrefab);
 				FillLevelObject(levelsManager, levelGO, config);
 				// Passing false keeps the prefab's local layout values instead of preserving its
