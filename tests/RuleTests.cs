@@ -299,14 +299,14 @@ namespace Tests
             {
                 play.Do("wait 1");
                 var answers = new List<string>();
-                var step = new HeyzappAdWaterfallStep();
+                var step = new HeyzapAdWaterfallStep();
                 step.ShowInterstitialAd("title", () => answers.Add("interstitial failed"));
                 step.ShowRewardedAd("level-1", ok => answers.Add("rewarded " + ok), () => answers.Add("rewarded failed"));
                 step.ShowBanner("top", () => answers.Add("banner failed"));
 
                 Heyzap.HeyzapAds.SetTestFill(true);
                 step.ShowRewardedAd("level-1", ok => answers.Add("rewarded " + ok), () => answers.Add("rewarded failed"));
-                new HeyzappAdWaterfallStep(HeyzappAdWaterfallStep.Mode.SHOW_INTERSTITIALS_INSTEAD_OF_REWARDED)
+                new HeyzapAdWaterfallStep(HeyzapAdWaterfallStep.Mode.SHOW_INTERSTITIALS_INSTEAD_OF_REWARDED)
                     .ShowRewardedAd("level-1", ok => answers.Add("interstitial as rewarded " + ok), () => answers.Add("interstitial failed"));
                 step.ShowInterstitialAd("title", () => answers.Add("interstitial failed"));
                 Assert.True(Manager.Get<HeyzapManagerV2>().AreAnyAdsAvaible());

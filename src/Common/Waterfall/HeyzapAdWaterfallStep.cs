@@ -7,7 +7,7 @@ namespace Common.Waterfall
     /// Waterfall step that sends every request to the HeyzapManagerV2, looked up from Manager on
     /// each property access.
     /// </summary>
-    public class HeyzappAdWaterfallStep : IAdWaterfallStep
+    public class HeyzapAdWaterfallStep : IAdWaterfallStep
     {
         public enum Mode
         {
@@ -16,7 +16,7 @@ namespace Common.Waterfall
 
         private Mode mode;
 
-        public HeyzappAdWaterfallStep(Mode mode = Mode.DEFAULT)
+        public HeyzapAdWaterfallStep(Mode mode = Mode.DEFAULT)
         {
             this.mode = mode;
         }
