@@ -113,8 +113,7 @@ namespace Gameplay.Enemies
             var percentile = 1 - distance / boundingSphereRadius;
             percentile = GlobalConfig.get.bestTargetPointsCurve.Evaluate(percentile);
 
-            var earnedPoints = Mathf.CeilToInt(GlobalConfig.get.bestTargetPoints * percentile);
-            return earnedPoints;
+            return Mathf.CeilToInt(GlobalConfig.get.bestTargetPoints * percentile);
         }
 
         private void FixedUpdate()

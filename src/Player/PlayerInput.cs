@@ -109,8 +109,6 @@ namespace Gameplay.Player {
 		}
 
 		bool TouchStartCorrect(Vector2 touchPos) {
-			Vector2 factorTouchPos = GetFactorTouchPos(Input.mousePosition);
-
 			return analogStick.pressed;
 		}
 
